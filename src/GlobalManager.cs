@@ -93,7 +93,7 @@ public class GlobalManager : MonoBehaviour {
         mUserDB = new UserDB();
     }
 
-    public void SetLoading(bool type, bool isdim) {
+    public void SetLoading(bool type, bool isdim = false) {
         
         mLoading.SetActive(type);
         mDim.SetActive(type);

@@ -80,6 +80,7 @@ public class Player
 		Alive,
 		Dead,
 		SuperDead,
+		Init,
 	}
 	public PlayerStatus mPlayerStatus;
 	
