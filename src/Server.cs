@@ -699,7 +699,7 @@ public class Server : MonoBehaviour
 		}
 		query.Release();
 		mHelper.Close ();
-		var rs = new {Code = 0,Message=string.Empty,GradeInfos = infos};
+		var rs = new {Code = 0,Message=string.Empty,Items = infos};
 		sender.SendMessage (callback, new JSONObject (JsonMapper.ToJson (rs)), SendMessageOptions.DontRequireReceiver);
 		yield break;
 	}
@@ -742,7 +742,7 @@ public class Server : MonoBehaviour
 			                  "SELECT MAX(CardId)+1,?,1,1,0,0 From GamerCard", cid);
 			var avatarId = (int)mHelper.LastInsertRowId();
 			mHelper.Close();
-			sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code=0, Message=string.Empty,AvatarId = avatarId,AvatarChId=cid, AvatarGrade=1, AvatarLv=1, Gold=g})), SendMessageOptions.DontRequireReceiver);
+			sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code=0, Message=string.Empty,AId = avatarId,ChId=cid, Grade=1, Lv=1, Xp=0, Gold=g})), SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -774,7 +774,7 @@ public class Server : MonoBehaviour
 			}
 		}
 
-		var rs = new {Data = results};
+		var rs = new {list = results};
 		mHelper.Close();
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(rs)), SendMessageOptions.DontRequireReceiver);
 	}

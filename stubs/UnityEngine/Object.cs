@@ -76,7 +76,7 @@ namespace UnityEngine
 		public bool activeSelf { get { return mActive; } }
 		public int layer { get; set; }
 
-		internal bool activeInHierarchy
+		public bool activeInHierarchy
 		{
 			get
 			{

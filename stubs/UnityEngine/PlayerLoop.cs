@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		// Length of a placeholder array, by "Type.field" (the indexes the code uses).
 		public static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int>();
+		// Serialized references that a scene leaves empty, by "Type.field" (set by code at run time).
+		public static readonly HashSet<string> Unset = new HashSet<string>();
 		public static readonly List<string> LoadedScenes = new List<string>();
 		public static bool QuitRequested { get; private set; }
 		public static int Frame { get; private set; }
@@ -56,6 +58,9 @@ namespace UnityEngine
 		}
 
 		public static IEnumerable<GameObject> Objects() { return sObjects.Where(go => !go.mDestroyed).ToArray(); }
+
+		// The component of that type the object holds, without adding one.
+		public static Component Find(GameObject go, Type type) { return go.Find(type); }
 
 		// Builds a scene at once, as the player does with the first scene.
 		public static void LoadScene(string scene) { Load(new Pending { Scene = scene, Op = new AsyncOperation() }); }
@@ -319,7 +324,7 @@ namespace UnityEngine
 			if (IsStandIn(type)) return;
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (f.IsInitOnly || f.GetValue(c) != null) continue;
+				if (f.IsInitOnly || f.GetValue(c) != null || Unset.Contains(type.Name + "." + f.Name)) continue;
 				Type ft = f.FieldType;
 				if (ft.IsArray && IsReference(ft.GetElementType()))
 				{
