@@ -48,7 +48,7 @@ namespace UnityEngine
 		// Clears every object, scene and timer: a fresh player.
 		public static void Reset()
 		{
-			foreach (GameObject go in sObjects.ToArray()) go.mDestroyed = true;
+			foreach (GameObject go in sObjects.ToArray()) Kill(go);
 			sObjects.Clear(); sRoutines.Clear(); sRepeats.Clear(); sDestroys.Clear(); sLoads.Clear();
 			LoadedScenes.Clear(); sHeld.Clear(); sDown.Clear(); sUp.Clear();
 			Resources.Clear();
