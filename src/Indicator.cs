@@ -21,14 +21,14 @@ public class Indicator : MonoBehaviour {
 		// This is for updating next can.
 		StopCoroutine("checkNextCan"); // Have to reset timer when user refresh the information.
 
-		int can = gm.mGameDB.mUserCan + 5;
+		int can = gm.mGameDB.mUserCan - 5;
 
 		if (gm.mGameDB.mUserCan < 5) {
 			
 			StartCoroutine("checkNextCan");
 		}
 		else {
-			gm.mIndicator.mCanLabel.text = "+" + (gm.mGameDB.mUserCan + 5);
+			gm.mIndicator.mCanLabel.text = "+" + (gm.mGameDB.mUserCan - 5);
 		}
 
 		canVisControl(can);

@@ -160,7 +160,7 @@ public class Server : MonoBehaviour
 		query.Release();
 		mHelper.Close();
 
-		var returnItem = new { Code = 0, Message = string.Empty, Scores = scores};
+		var returnItem = new { Code = 0, Message = string.Empty, Friends = scores};
 
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(returnItem)), SendMessageOptions.DontRequireReceiver );
 
@@ -201,7 +201,7 @@ public class Server : MonoBehaviour
 		mHelper.ExecQuery("Update Gamer Set Cash =? Where UUID = 1" ,Crypt.Encrypt(cur + gain));
 
 		mHelper.Close();
-		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code = 0, Message = string.Empty, info.Cash, info.Gold, info.Can})), SendMessageOptions.DontRequireReceiver );
+		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code = 0, Message = string.Empty, Crystal = info.Cash, info.Gold, info.Can})), SendMessageOptions.DontRequireReceiver );
 		yield break;
 	}
 
@@ -300,7 +300,7 @@ public class Server : MonoBehaviour
 
 		mHelper.Close();
 
-		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code = 0, Message = string.Empty, info.Can, info.Cash, info.Gold, info.Avatars })), SendMessageOptions.DontRequireReceiver );
+		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(new {Code = 0, Message = string.Empty, info.Can, Crystal = info.Cash, info.Gold, info.Avatars })), SendMessageOptions.DontRequireReceiver );
 
 		yield break;
 	}
@@ -390,7 +390,7 @@ public class Server : MonoBehaviour
 
 		mHelper.Close();
 
-		var returnItem = new { Code = 0, Message = string.Empty, Remain=can, NextCan = nextCan.ToString("yyyy-MM-dd HH:mm:ss")};
+		var returnItem = new { Code = 0, Message = string.Empty, Can=can, NextCan = nextCan.ToString("yyyy-MM-dd HH:mm:ss")};
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(returnItem)), SendMessageOptions.DontRequireReceiver );
 	}
 
@@ -677,7 +677,7 @@ public class Server : MonoBehaviour
 		int success = UnityEngine.Random.Range(1, 6);
 		mHelper.ExecQuery("Update Gamer Set Point =?, Booster=? Where UUID = 1", Crypt.Encrypt(gold - cost), Crypt.Encrypt(success));
 		mHelper.Close ();
-		var rs = new {Code = 0, Message = string.Empty, Gold = gold-cost, Success = success};
+		var rs = new {Code = 0, Message = string.Empty, Gold = gold-cost, BId = success};
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(rs)), SendMessageOptions.DontRequireReceiver );
 	}
 

@@ -26,3 +26,41 @@ static class Play
 
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 }
+
+// The database behind Server, read and written as the game does it.
+static class Db
+{
+	static string Path { get { return UnityEngine.Application.persistentDataPath + "/data.bytes"; } }
+
+	public static void Set(string column, object value)
+	{
+		SqlHelper helper = new SqlHelper();
+		helper.Open(Path);
+		helper.ExecQuery("Update Gamer Set " + column + "=? Where UUID = 1", Crypt.Encrypt(value));
+		helper.Close();
+	}
+
+	public static int Get(string column)
+	{
+		SqlHelper helper = new SqlHelper();
+		helper.Open(Path);
+		Query query = new Query(helper, "Select " + column + " From Gamer");
+		query.ReadRow();
+		int value = int.Parse(Crypt.Decrypt(query.GetBlob(column)));
+		query.Release();
+		helper.Close();
+		return value;
+	}
+
+	public static int Count(string where)
+	{
+		SqlHelper helper = new SqlHelper();
+		helper.Open(Path);
+		Query query = new Query(helper, "Select Count(*) AS CNT From GamerCard Where " + where);
+		query.ReadRow();
+		int value = query.GetInteger("CNT");
+		query.Release();
+		helper.Close();
+		return value;
+	}
+}
