@@ -177,7 +177,7 @@ public class CardView : MonoBehaviour
             }
         }
 
-        for (int i = packlength * mPageIdx; i < packlength * (mPageIdx + 1); i++)
+        for (int i = packlength * mPageIdx; i < packlength * (mPageIdx + 1) && i < mPackData.Length; i++)
         {
             AvatarInfo card_info = new AvatarInfo();
             JSONObject card = mPackData[i];

@@ -536,7 +536,7 @@ public class Server : MonoBehaviour
 		query.Release ();
 		mHelper.Close ();
 
-		var returnItem = new {Code = 0, Message = string.Empty, Bid = baseCard, Gold = curGold - gold, Lv=newLv, Xp=newXp, Avatars = avatarList.ToList()};
+		var returnItem = new {Code = 0, Message = string.Empty, Aid = baseCard, Gold = curGold - gold, Lv=newLv, Xp=newXp, Avatars = avatarList.ToList()};
 
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(returnItem)), SendMessageOptions.DontRequireReceiver );
 
@@ -614,7 +614,7 @@ public class Server : MonoBehaviour
 		query.Release ();
 		mHelper.Close ();
 
-		var returnItem = new {Code = 0, Message = string.Empty, OriginId = avatar.AId, OriginChId = avatar.ChId, OriginGrade = avatar.Grade, OriginLv = avatar.Lv, OriginXp = avatar.Xp, Avatars = avatarList.ToList()};
+		var returnItem = new {Code = 0, Message = string.Empty, AId = avatar.AId, ChId = avatar.ChId, Grade = avatar.Grade, Lv = avatar.Lv, Xp = avatar.Xp, Avatars = avatarList.ToList()};
 
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(returnItem)), SendMessageOptions.DontRequireReceiver );
 
@@ -801,7 +801,7 @@ public class Server : MonoBehaviour
 		
 		mHelper.Close();
 
-		var returnItem = new {Code = 0,Message=string.Empty, Gold = gold};
+		var returnItem = new {Code = 0,Message=string.Empty, Amount = gold};
 
 		sender.SendMessage(callback, new JSONObject(JsonMapper.ToJson(returnItem)), SendMessageOptions.DontRequireReceiver);
 		yield break;

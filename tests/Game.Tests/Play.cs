@@ -64,3 +64,33 @@ static class Db
 		return value;
 	}
 }
+
+// Receives a Server answer by name, as the game's own callbacks do.
+class Answer : MonoBehaviour
+{
+	public JSONObject Last;
+	void On(JSONObject data) { Last = data; }
+
+	public static Answer Make() { return new GameObject("Answer").AddComponent<Answer>(); }
+}
+
+static class Cards
+{
+	// Adds cards to the database, then starts again so the login reads them.
+	public static void Add(string folder, params int[][] cards)
+	{
+		SqlHelper helper = new SqlHelper();
+		helper.Open(UnityEngine.Application.persistentDataPath + "/data.bytes");
+		foreach (int[] c in cards)
+			helper.ExecQuery("INSERT INTO GamerCard (CardId, CharId, Grade, Lv, Xp, IsDefault) VALUES (?,?,?,?,0,0)", c[0], c[1], c[2], c[3]);
+		helper.Close();
+		Play.Start(folder);
+	}
+
+	public static string Mini(int aid)
+	{
+		foreach (GameObject go in PlayerLoop.Objects())
+			if (go.name.EndsWith("Card_" + aid) && go.name.Length > 5 + aid.ToString().Length) return go.name;
+		return null;
+	}
+}
