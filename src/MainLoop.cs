@@ -220,6 +220,8 @@ public class MainLoop : MonoBehaviour {
 			}
 		}
 		
+		mTutoManager.Initialize(this, mTutoPop);
+
 		if(!mTutoManager.IsTutorialMode){
 			mTutorial.mAttackBtn.gameObject.SetActive(true);
 	    mTutorial.mJumpBtn.gameObject.SetActive(true);

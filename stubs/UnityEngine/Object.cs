@@ -55,7 +55,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> mComponents = new List<Component>();
-		internal bool mActive = true, mKeep, mAsset, mClone, mElement;
+		internal bool mActive = true, mKeep, mAsset, mClone, mElement, mSceneRoot;
 		internal string mScene;
 		readonly Transform mTransform;
 

@@ -44,6 +44,7 @@ namespace UnityEngine
 		static readonly Dictionary<KeyCode, float> sHeld = new Dictionary<KeyCode, float>();
 		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>(), sUp = new HashSet<KeyCode>();
 		static string sScene = string.Empty, sClick;
+		static bool sBuilding;
 
 		// Clears every object, scene and timer: a fresh player.
 		public static void Reset()
@@ -144,17 +145,20 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in sObjects.ToArray())
 					if (!go.mDestroyed && go.transform.parent == null && !go.mKeep) DestroyNow(go);
-				LoadedScenes.RemoveAll(s => !sObjects.Any(go => go.mScene == s));
+				LoadedScenes.RemoveAll(s => !sObjects.Any(go => go.mScene == s && go.mSceneRoot && go.transform.parent == null));
 			}
 			sScene = p.Scene;
 			LoadedScenes.Add(p.Scene);
+			sBuilding = true;
 			builder();
+			sBuilding = false;
 			p.Op.isDone = true;
 		}
 
 		internal static void Register(GameObject go)
 		{
 			go.mScene = sScene;
+			go.mSceneRoot = sBuilding;
 			sObjects.Add(go);
 		}
 

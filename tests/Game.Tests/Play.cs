@@ -40,11 +40,11 @@ static class Db
 		helper.Close();
 	}
 
-	public static int Get(string column)
+	public static int Get(string column, string from = "Gamer")
 	{
 		SqlHelper helper = new SqlHelper();
 		helper.Open(Path);
-		Query query = new Query(helper, "Select " + column + " From Gamer");
+		Query query = new Query(helper, "Select " + column + " From " + from);
 		query.ReadRow();
 		int value = int.Parse(Crypt.Decrypt(query.GetBlob(column)));
 		query.Release();

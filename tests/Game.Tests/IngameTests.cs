@@ -1,0 +1,98 @@
+using UnityEngine;
+using Xunit;
+
+public class IngameTests
+{
+	static MainLoop StartRun(string tuto, bool lastSpurt = false)
+	{
+		string folder = Play.NewFolder();
+		if (tuto != null) PlayerPrefs.SetString("TUTO", tuto);
+		Play.Start(folder);
+		Host.Do("tap LobbyManager.ReadyDelegate");
+		if (lastSpurt) Host.Do("tap ShopManager.ClickRecommandSlot 2");
+		Host.Do("tap ShopManager.StartDelegate");
+		Host.Do("wait 5");
+		return Play.Find<MainLoop>();
+	}
+
+	static string Score { get { return "Score Where Name = '" + SystemInfo.deviceUniqueIdentifier + "'"; } }
+
+	[Fact]
+	public void ARunPlaysToTheResultAndBackToTheLobby()
+	{
+		MainLoop main = StartRun("Spec");
+		int gold = Db.Get("Point");
+		Assert.True(GameManager.IsGameReady);
+		Assert.Equal(main.mCharacterSet[0], main.mCharacterControl);
+		Host.Do("key Z");
+		Host.Do("key Z");
+		Play.DB.mMaxGem = 40;
+		Host.Do("wait 90");
+
+		Assert.True(GameManager.IsGameOver);
+		Assert.True(Play.DB.mGameScore > 0);
+		Assert.Equal(Play.DB.mGameScore.ToString(), main.mResultPop.mTotal.text);
+		Assert.Equal(Play.DB.mGameScore, Db.Get("Score", Score));
+		Assert.Equal(gold + 40, Db.Get("Point"));
+		Assert.Equal(Play.DB.mDestroyFloor, PlayerPrefs.GetInt("MS_MaxFloor"));
+
+		Host.Do("tap ResultPop.goLobby");
+		Assert.Equal(new[] { "Global", "Lobby" }, PlayerLoop.LoadedScenes);
+		Assert.Equal((gold + 40).ToString(), GlobalManager.instance.mIndicator.mGoldLabel.text);
+	}
+
+	[Fact]
+	public void PauseResumesOrLeavesForTheLobby()
+	{
+		StartRun("Spec");
+		Host.Do("tap MainLoop.ViewOption");
+		Assert.Equal(0f, Time.timeScale);
+		Host.Do("tap IngameOption.resume");
+		Assert.Equal(1f, Time.timeScale);
+		Host.Do("tap MainLoop.ViewOption");
+		Host.Do("tap IngameOption.lobby");
+		Assert.Contains("Lobby", PlayerLoop.LoadedScenes);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AFirstRunTeachesEachStepAndASkippedOneDoesNot()
+	{
+		MainLoop main = StartRun(null);
+		Assert.True(main.mTutoManager.IsTutorialMode);
+		Assert.Equal(Localization.instance.Get("Tuto_Attack"), main.mTutorial.mTutoLabel.text);
+		Assert.False(main.mTutoPop.mButton_A.activeSelf);
+		Host.Do("tap JoyStick.AttackDelegate");
+		Assert.Equal(Tutorial.Status.Jump, main.mTutorial.mStatus);
+		foreach (string step in new[] { "Jump", "Block" })
+		{
+			for (int i = 0; i < 30 && main.mTutorial.mTutoLabel.text != Localization.instance.Get("Tuto_" + step); i++) Host.Do("tap JoyStick.AttackDelegate");
+			Host.Do("tap JoyStick." + step + "Delegate");
+		}
+		Assert.Equal("Block", PlayerPrefs.GetString("TUTO"));
+
+		main = StartRun("Spec");
+		Assert.False(main.mTutoManager.IsTutorialMode);
+		Assert.Equal(Tutorial.Status.None, main.mTutorial.mStatus);
+		Assert.Equal(string.Empty, main.mTutorial.mTutoLabel.text);
+	}
+
+	[Fact]
+	public void TheClockEndsTheRunUnlessLastSpurtRevivesItOnce()
+	{
+		MainLoop main = StartRun("Spec", true);
+		Assert.True(GlobalManager.instance.mShopDB.LastSpurt);
+		for (int i = 0; i < 120 && GlobalManager.instance.mShopDB.LastSpurt; i++) Host.Do("wait 1");
+		Assert.False(GlobalManager.instance.mShopDB.LastSpurt);
+		Assert.False(GameManager.IsGameOver);
+		Assert.True(main.mIngameManager.mTimeZone.GetSecond() > 40);
+		Host.Do("wait 120");
+		Assert.True(GameManager.IsGameOver);
+		Assert.Equal(Play.DB.mGameScore.ToString(), main.mResultPop.mTotal.text);
+
+		main = StartRun("Spec");
+		Host.Do("wait 120");
+		Assert.True(GameManager.IsGameOver);
+		Assert.Equal(0, main.mIngameManager.mTimeZone.GetSecond());
+	}
+}
