@@ -21,7 +21,7 @@ public class DbTest : MonoBehaviour
     {
         if (GUI.Button(new Rect(10.0f, 10.0f, 150.0f, 30.0f), "DeleteDB"))
         {
-            FileInfo fileInfo = new FileInfo(Application.persistentDataPath + "/data.db");
+            FileInfo fileInfo = new FileInfo(Application.persistentDataPath + "/data.bytes");
             // FileInfo.Delete does nothing when the file is absent, so pressing this twice is
             // harmless.
             fileInfo.Delete();
