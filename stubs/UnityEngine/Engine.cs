@@ -265,11 +265,11 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		bool mPlaying;
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { mPlaying = true; }
+		public void Stop() { mPlaying = false; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

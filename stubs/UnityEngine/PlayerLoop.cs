@@ -19,17 +19,16 @@ namespace UnityEngine
 	public static class PlayerLoop
 	{
 		public const float FrameTime = 1f / 30f;
-		const int DefaultArraySize = 10;
+		// Placeholder arrays are long enough for the indexes the code uses.
+		const int ArraySize = 10;
 
 		// One builder a scene name; it creates the scene's root components.
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
-		// Length of a placeholder array, by "Type.field" (the indexes the code uses).
-		public static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int>();
 		// Serialized references that a scene leaves empty, by "Type.field" (set by code at run time).
 		public static readonly HashSet<string> Unset = new HashSet<string>();
 		public static readonly List<string> LoadedScenes = new List<string>();
 		public static bool QuitRequested { get; private set; }
-		public static int Frame { get; private set; }
+		static int Frame;
 
 		class Routine { public MonoBehaviour Owner; public string Name; public IEnumerator Body; public object Wait; public float Until; public int Frame; public bool Done; }
 		class Repeat { public MonoBehaviour Owner; public string Name; public float Next, Rate; }
@@ -68,7 +67,7 @@ namespace UnityEngine
 
 		public static void Hold(KeyCode key, float seconds) { sHeld[key] = seconds; sDown.Add(key); }
 		public static void Click(string label) { sClick = label; }
-		public static void RequestQuit() { QuitRequested = true; }
+		internal static void RequestQuit() { QuitRequested = true; }
 
 		public static void Run(float seconds)
 		{
@@ -332,10 +331,8 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				if (ft.IsArray && IsReference(ft.GetElementType()))
 				{
-					int n;
-					if (!ArraySizes.TryGetValue(type.Name + "." + f.Name, out n)) n = DefaultArraySize;
-					Array a = Array.CreateInstance(ft.GetElementType(), n);
-					for (int i = 0; i < n; i++) a.SetValue(Placeholder(c, f.Name + i, ft.GetElementType(), true), i);
+					Array a = Array.CreateInstance(ft.GetElementType(), ArraySize);
+					for (int i = 0; i < ArraySize; i++) a.SetValue(Placeholder(c, f.Name + i, ft.GetElementType(), true), i);
 					f.SetValue(c, a);
 				}
 				else if (IsReference(ft))

@@ -55,6 +55,9 @@ public class LobbyTests
 		Assert.Equal(Loc("BuyFail"), GlobalManager.instance.mNormalPop.mDisc.text);
 		Assert.Equal(0, Play.DB.mUserCrystal);
 		Assert.Equal(0, Db.Get("Cash"));
+
+		Host.Do("key Escape");
+		Assert.True(PlayerLoop.QuitRequested);
 	}
 
 	[Fact]
@@ -143,6 +146,7 @@ public class LobbyTests
 		Play.Start();
 		Main main = new GameObject("Main").AddComponent<Main>();
 		Host.Do("tap Main.KaKao");
+		Assert.Equal("카카오 준비 중", GlobalManager.instance.mNormalPop.mTitle.text);
 		Host.Do("tap Main.KaKao");
 		Assert.Equal(new[] { "a" }, Play.DB.mMissionCompleting);
 		UnityEngine.Object.Destroy(main.gameObject);
