@@ -162,7 +162,7 @@ namespace UnityEngine
 			bool received = false;
 			if (activeInHierarchy)
 				foreach (Component c in mComponents.ToArray())
-					if (c is MonoBehaviour && !c.mDestroyed) received |= PlayerLoop.Call(c, methodName, value, true);
+					if (c is MonoBehaviour && !c.mDestroyed) received |= PlayerLoop.Call(c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}

@@ -82,19 +82,19 @@ namespace UnityEngine
 
 			MonoBehaviour[] live = Behaviours();
 			foreach (MonoBehaviour b in live)
-				if (!b.mStarted && Alive(b)) { b.mStarted = true; Call(b, "Start", null, false); }
-			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "Update", null, false);
+				if (!b.mStarted && Alive(b)) { b.mStarted = true; Call(b, "Start"); }
+			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "Update");
 
 			foreach (Repeat r in sRepeats.ToArray())
 			{
 				if (r.Next > Time.time || !Alive(r.Owner)) continue;
 				r.Next += r.Rate;
-				Call(r.Owner, r.Name, null, false);
+				Call(r.Owner, r.Name);
 			}
 			foreach (Routine r in sRoutines.ToArray()) Resume(r);
 
-			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "LateUpdate", null, false);
-			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "OnGUI", null, false);
+			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "LateUpdate");
+			foreach (MonoBehaviour b in live) if (b.mStarted && Alive(b)) Call(b, "OnGUI");
 			sClick = null;
 
 			foreach (KeyValuePair<Object, float> d in sDestroys.ToArray())
@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnApplicationQuit", null, false);
+			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnApplicationQuit");
 			QuitRequested = true;
 		}
 
@@ -168,8 +168,8 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || !c.gameObject.activeInHierarchy) return;
 			b.mAwoken = true;
-			Call(b, "Awake", null, false);
-			if (Alive(b)) Call(b, "OnEnable", null, false);
+			Call(b, "Awake");
+			if (Alive(b)) Call(b, "OnEnable");
 		}
 
 		internal static void Activate(GameObject go, bool active)
@@ -179,12 +179,12 @@ namespace UnityEngine
 				if (b.mDestroyed) continue;
 				if (active)
 				{
-					if (!b.mAwoken) { b.mAwoken = true; Call(b, "Awake", null, false); }
-					if (b.enabled) Call(b, "OnEnable", null, false);
+					if (!b.mAwoken) { b.mAwoken = true; Call(b, "Awake"); }
+					if (b.enabled) Call(b, "OnEnable");
 				}
 				else
 				{
-					if (b.enabled && b.mAwoken) Call(b, "OnDisable", null, false);
+					if (b.enabled && b.mAwoken) Call(b, "OnDisable");
 					sRoutines.RemoveAll(r => r.Owner == (object)b);
 				}
 			}
@@ -204,7 +204,7 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)obj;
-				if (c is MonoBehaviour && c.gameObject.activeInHierarchy) Call(c, "OnDisable", null, false);
+				if (c is MonoBehaviour && c.gameObject.activeInHierarchy) Call(c, "OnDisable");
 				c.mDestroyed = true;
 				c.gameObject.mComponents.Remove(c);
 				return;
@@ -241,7 +241,7 @@ namespace UnityEngine
 		}
 
 		// Calls a method by name with 0 or 1 argument; an exception is logged, as the player does.
-		internal static bool Call(Component target, string name, object value, bool message)
+		internal static bool Call(Component target, string name, object value = null)
 		{
 			MethodInfo m = Method(target.GetType(), name, value);
 			if (m == null) return false;
