@@ -111,7 +111,6 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
-		internal static bool KeyHeld(KeyCode k) { return sHeld.ContainsKey(k); }
 		internal static bool KeyDown(KeyCode k) { return sDown.Contains(k); }
 		internal static bool KeyUp(KeyCode k) { return sUp.Contains(k); }
 		internal static bool Clicked(string label) { return label == sClick; }
