@@ -95,7 +95,7 @@ namespace UnityEngine
 			if (was != now) PlayerLoop.Activate(this, now);
 		}
 
-		void Attach(Component c)
+		internal void Attach(Component c)
 		{
 			c.mGameObject = this;
 			mComponents.Add(c);

@@ -394,8 +394,7 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
-				nc.mGameObject = go;
-				go.mComponents.Add(nc);
+				go.Attach(nc);
 				map[c] = nc;
 			}
 			foreach (Transform child in src.transform.mChildren)
