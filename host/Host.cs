@@ -30,7 +30,8 @@ public static class Host
 		};
 		PlayerLoop.Scenes["Ingame"] = () =>
 		{
-			new GameObject("MainLoop").AddComponent<MainLoop>();
+			// Set in the scene: one boss a type in BossWeapon.mBossWeaponInfo.
+			new GameObject("MainLoop").AddComponent<MainLoop>().mIngameManager.mBossManager.mTotalBoss = 3;
 			new GameObject("JoyStick").AddComponent<JoyStick>();
 		};
 		PlayerLoop.Scenes["DbTest"] = () =>

@@ -3,13 +3,13 @@ using Xunit;
 
 public class IngameTests
 {
-	static MainLoop StartRun(string tuto, bool lastSpurt = false)
+	static MainLoop StartRun(string tuto, int item = 0)
 	{
 		string folder = Play.NewFolder();
 		if (tuto != null) PlayerPrefs.SetString("TUTO", tuto);
 		Play.Start(folder);
 		Host.Do("tap LobbyManager.ReadyDelegate");
-		if (lastSpurt) Host.Do("tap ShopManager.ClickRecommandSlot 2");
+		if (item > 0) Host.Do("tap ShopManager.ClickRecommandSlot " + item);
 		Host.Do("tap ShopManager.StartDelegate");
 		Host.Do("wait 5");
 		return Play.Find<MainLoop>();
@@ -80,7 +80,7 @@ public class IngameTests
 	[Fact]
 	public void TheClockEndsTheRunUnlessLastSpurtRevivesItOnce()
 	{
-		MainLoop main = StartRun("Spec", true);
+		MainLoop main = StartRun("Spec", 2);
 		Assert.True(GlobalManager.instance.mShopDB.LastSpurt);
 		for (int i = 0; i < 120 && GlobalManager.instance.mShopDB.LastSpurt; i++) Host.Do("wait 1");
 		Assert.False(GlobalManager.instance.mShopDB.LastSpurt);
@@ -94,5 +94,21 @@ public class IngameTests
 		Host.Do("wait 120");
 		Assert.True(GameManager.IsGameOver);
 		Assert.Equal(0, main.mIngameManager.mTimeZone.GetSecond());
+	}
+
+	[Fact]
+	public void ARunAfterTheTutorialReachesTheBossAndEnds()
+	{
+		MainLoop main = StartRun("Block", 3);
+		for (int i = 0; i < 30 && !main.mBuildingManager.mBuilding.Exists(b => b.mBoss); i++)
+		{
+			Host.Do("key Z");
+			Host.Do("key Z");
+			Host.Do("key UpArrow");
+		}
+		Assert.Contains(main.mBuildingManager.mBuilding, b => b.mBoss && b.mGameObject != null);
+		Host.Do("wait 120");
+		Assert.True(GameManager.IsGameOver);
+		Assert.Equal(Play.DB.mGameScore.ToString(), main.mResultPop.mTotal.text);
 	}
 }
