@@ -491,15 +491,14 @@ public class DbBuilder
             
             // Items 19 to 21 use PayType 2 and grant AvatarCount values of 5, 11 and 35, for the
             // 5, 10 and 30 piece names.
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 19, Crypt.Encrypt("Card Pack (5pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(-8642), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(5), Crypt.Encrypt(0) } );
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 20, Crypt.Encrypt("Card Pack (10pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(-8642), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(11), Crypt.Encrypt(0) } );
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 21, Crypt.Encrypt("Card Pack (30pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(-8642), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(35), Crypt.Encrypt(0) } );
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 19, Crypt.Encrypt("Card Pack (5pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(5000), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(5), Crypt.Encrypt(0) } );
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 20, Crypt.Encrypt("Card Pack (10pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(10000), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(11), Crypt.Encrypt(0) } );
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 21, Crypt.Encrypt("Card Pack (30pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(2), Crypt.Encrypt(30000), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(35), Crypt.Encrypt(0) } );
 
-            // The premium packs grant PremiumCount values of 5, 11 and 35. Items 22 and 23 store
-            // an Amount of 0.
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 22, Crypt.Encrypt("Premium Pack (5pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(0), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(5) } );
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 23, Crypt.Encrypt("Premium Pack (10pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(0), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(11) } );
-            mHelper.ExecQuery( strShopItemInsert, new object[] { 24, Crypt.Encrypt("Premium Pack (30pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(-8642), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(35) } );
+            // The premium packs use PayType 1 and grant PremiumCount values of 5, 11 and 35.
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 22, Crypt.Encrypt("Premium Pack (5pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(50), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(5) } );
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 23, Crypt.Encrypt("Premium Pack (10pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(100), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(11) } );
+            mHelper.ExecQuery( strShopItemInsert, new object[] { 24, Crypt.Encrypt("Premium Pack (30pcs)"), Crypt.Encrypt(0), Crypt.Encrypt(1), Crypt.Encrypt(240), Crypt.Encrypt(0),Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(0), Crypt.Encrypt(35) } );
 
             // Each row is keyed by (Grade, Lv). Grade 1 has levels 1 to 5, grade 2 has levels 1 to
             // 10 and grade 3 has levels 1 to 20. Exp, Xp and Gold are all stored encrypted.

@@ -87,12 +87,15 @@ public class CardTests
 	public void ACardPackIsBoughtOpenedAndPagedToItsLastCard()
 	{
 		Play.Start();
+		Db.Set("Point", 20000);
 		Host.Do("tap LobbyManager.CardManagerDelegate");
 		Host.Do("tap CardManager.OpenCardShop");
 		Host.Do("tap BuyPop.ClickSlot 1");
 		Host.Do("tap NormalPop.ButtonB");
 		Assert.Equal(13, Play.DB.mAvatars.Count);
 		Assert.Equal(13, Db.Count("1 = 1"));
+		Assert.Equal(10000, Db.Get("Point"));
+		Assert.Equal(10000, Play.DB.mUserGold);
 
 		CardView view = GlobalManager.instance.mCardView;
 		Host.Do("tap CardView.SetDetail");
@@ -135,8 +138,16 @@ public class CardTests
 		Host.Do("wait 1");
 		Assert.Equal(4001, answer.Last.GetInt("Code"));
 
-		for (int i = 100; Play.DB.mAvatars.Count < 196; i++) Play.DB.mAvatars.Add(i, new AvatarInfo { Aid = i });
 		Host.Do("tap CardManager.OpenCardShop");
+		Host.Do("tap BuyPop.ClickSlot 0");
+		Host.Do("tap NormalPop.ButtonB");
+		Assert.Equal(Loc("Server_NotEnoughGold"), Popup.mDisc.text);
+		Host.Do("tap BuyPop.ClickSlot 3");
+		Host.Do("tap NormalPop.ButtonB");
+		Assert.Equal(Loc("Server_NotEnoughCrystal"), Popup.mDisc.text);
+		Assert.Equal(4, Db.Count("1 = 1"));
+
+		for (int i = 100; Play.DB.mAvatars.Count < 196; i++) Play.DB.mAvatars.Add(i, new AvatarInfo { Aid = i });
 		Host.Do("tap BuyPop.ClickSlot 0");
 		Assert.Equal(Loc("Cant200") + "\n", Popup.mDisc.text);
 	}

@@ -171,11 +171,6 @@ public class LobbyTests
 		Host.Do("wait 1");
 		Assert.Equal(Loc("Server_NotEnoughCrystal"), gm.mNormalPop.mDisc.text);
 
-		Db.Set("Point", -9000);
-		gm.mServer.BuyItem(pop.gameObject, "OnBuyComplete", 19);
-		Host.Do("wait 1");
-		Assert.Equal(Loc("Server_NotEnoughGold"), gm.mNormalPop.mDisc.text);
-
 		Host.Do("tap LobbyManager.ReadyDelegate");
 		Host.Do("tap ShopManager.ClickRecommandSlot 0");
 		Db.Set("Point", 0);
