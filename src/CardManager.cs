@@ -131,10 +131,9 @@ public class CardManager : MonoBehaviour {
 			closeCompare();
 		}
 		setMiniCards();
-		if(mStatus == Status.Force)
+		// With no reinforce card chosen yet (-1) there is no base card to restore.
+		if(mStatus == Status.Force && mMaterialCardID != -1)
 		{
-			// Throws if mMaterialCardID is still -1, meaning no reinforce card was chosen before
-			// buying.
 			mMiniCardList[mMaterialCardID].mSelectLine.SetActive(true);
 			mPrevSelectedCardID = mMaterialCardID;
 			SelectReinforceBaseCard(mMaterialCardID); //초기화
@@ -274,8 +273,10 @@ public class CardManager : MonoBehaviour {
 	}
 	
 	private void closeCompare(){ //카드비교창 닫기
-		// Throws if nothing is selected (-1), unlike shotClose, which checks.
-		mMiniCardList[mPrevSelectedCardID].mSelectLine.SetActive(false);
+		// Nothing is selected (-1) after a mini card was removed, as shotClose also checks.
+		if(mPrevSelectedCardID != -1){
+			mMiniCardList[mPrevSelectedCardID].mSelectLine.SetActive(false);
+		}
 		iTween.MoveTo(mEquipCard.gameObject, iTween.Hash("x", mEquipCardOrinPos.x,"time",0.25f,"islocal",true));
 		mSelectCard.gameObject.SetActive(false);
 		mSelectCard.transform.localPosition = mSelectCardOrinPos;

@@ -20,6 +20,8 @@ public class DailyCard : MonoBehaviour
 	{
 		mAvatarInfo = info;
 		mCard.SetCard(info);
+		mCard.gameObject.SetActive(false);
+		mBombEff.SetActive(false);
 		mGoldLabel.text = gold.ToString();
 
 		gameObject.SetActive(true);

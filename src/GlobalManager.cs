@@ -241,6 +241,12 @@ public class GlobalManager : MonoBehaviour {
 	void LoadLevelData(JSONObject json) {
 		instance.mCharacterStatDB.ClearAll();
 		
+		if(json == null) {
+			SetLoading(false, false);
+			mNormalPop.SetNormalPop(getLoc("ConnectionError"), getLoc("ConnectionErrorOkQuit"), false, getLoc("Ok"),getLoc("Cancel"), gameObject, new string[]{"represet", "quit"}, string.Empty);
+			return;
+		}
+		
 		// Re-parses the response with LitJson, then takes the first nine "list" entries as three
 		// heroes with three grades each.
 		JsonData SampleJson = LitJson.JsonMapper.ToObject(json.ToString());

@@ -66,12 +66,12 @@ public class MTRandom
 
     public static float Range(float minValue, float maxValue)
     {
-        return ((float)mInst.WELLRND512a() % (maxValue - minValue)) + minValue;
+        return (float)(mInst.WELLRND512a() / 4294967296.0 * (maxValue - minValue)) + minValue;
     }
 
     public static double Range(double minValue, double maxValue)
     {
-        return (mInst.WELLRND512a() % (maxValue - minValue)) + minValue;
+        return (mInst.WELLRND512a() / 4294967296.0 * (maxValue - minValue)) + minValue;
     }
 
     public static uint Next()

@@ -39,10 +39,12 @@ public class Query
         // statement.
         db = null;
 
-        if( Sqlite3.sqlite3_reset( vm ) != Sqlite3.SQLITE_OK )
-            throw new Exception("DB Reset Error");
+        // The statement is finalized even when reset reports the last step's error.
+        int reset = Sqlite3.sqlite3_reset( vm );
         if( Sqlite3.sqlite3_finalize( vm ) != Sqlite3.SQLITE_OK )
             throw new Exception( "DB Finalize Error" );
+        if( reset != Sqlite3.SQLITE_OK )
+            throw new Exception("DB Reset Error");
     }
 
 

@@ -51,9 +51,8 @@ public class RankManager : MonoBehaviour
 			FriendInfo info = new FriendInfo();
 			info.KakaoId = friend.GetString("KakaoId");
 			JSONObject temp = friend.GetJSONObject("Avatar");
-			// A friend with no Avatar ends the loop, so later friends are skipped, not just this
-			// one.
-			if(temp == null) break;
+			// A friend with no Avatar is skipped; the later friends are still read.
+			if(temp == null) continue;
 			info.Aid = temp.GetInt("AId");
 			info.ChId = temp.GetInt("ChId");
 			info.Grade = temp.GetInt("Grade");

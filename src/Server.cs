@@ -374,7 +374,7 @@ public class Server : MonoBehaviour
 
 		if(can <= 0)
 		{
-			var msg = new JSONObject("{\"Code\":3003,\"Message\":\"" + Localization.instance.Get("Server_NotEnoughGold") + "\"}");
+			var msg = new JSONObject("{\"Code\":3003,\"Message\":\"" + Localization.instance.Get("NotEnoughCan") + "\"}");
 			
 			sender.SendMessage(callback, msg, SendMessageOptions.DontRequireReceiver );
 			mHelper.Close();
@@ -588,7 +588,7 @@ public class Server : MonoBehaviour
 		{
 			grade = 1;
 		}
-		else if(mv.Grade2 >= r)
+		else if(mv.Grade1 + mv.Grade2 >= r)
 		{
 			grade = 2;
 		}

@@ -184,6 +184,7 @@ public class ShopManager : MonoBehaviour {
 		GlobalManager.instance.mShopDB.DemageUp = false;
 		GlobalManager.instance.mShopDB.EnergyCan = false;
 		GlobalManager.instance.mShopDB.GoldUp = false;
+		GlobalManager.instance.mShopDB.Spec = false;
 	}
 
 	void StartDelegate() 

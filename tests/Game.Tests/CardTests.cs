@@ -84,6 +84,45 @@ public class CardTests
 	}
 
 	[Fact]
+	public void TwoGradeOneCardsCanMixIntoGradeTwo()
+	{
+		string folder = Play.NewFolder();
+		Play.Start(folder);
+		Cards.Add(folder, Enumerable.Range(10, 200).Select(id => new[] { id, 1, 1, 1 }).ToArray());
+		Answer answer = Answer.Make();
+		for (int id = 10; id < 210; id += 2)
+			GlobalManager.instance.mServer.CardMix(answer.gameObject, "On", new[] { id, id + 1 });
+		Host.Do("wait 1");
+		Assert.Equal(100, Db.Count("CardId >= 210"));
+		Assert.InRange(Db.Count("CardId >= 210 And Grade = 2"), 1, 30);
+		Assert.InRange(Db.Count("CardId >= 210 And Grade = 3"), 0, 8);
+	}
+
+	[Fact]
+	public void CardsBoughtAfterACombinePickOrInReinforceAreListed()
+	{
+		StartWithCards(new[] { 10, 1, 1, 1 });
+		Db.Set("Point", 20000);
+		CardManager manager = GlobalManager.instance.mCardManager;
+		Host.Do("tap CardManager.combine");
+		Host.Do("tap ButtonSwitch.sendIdx @" + Cards.Mini(10));
+		Host.Do("tap CardManager.character");
+		foreach (string mode in new[] { "character", "force" })
+		{
+			Host.Do("tap CardManager." + mode);
+			Assert.DoesNotContain("Exception", Play.Log(() =>
+			{
+				Host.Do("tap CardManager.OpenCardShop");
+				Host.Do("tap BuyPop.ClickSlot 0");
+				Host.Do("tap NormalPop.ButtonB");
+				Host.Do("tap CardView.close");
+			}));
+			Assert.Equal(Play.DB.mAvatars.Count, manager.mMiniCardList.Count);
+		}
+		Assert.Equal(13, manager.mMiniCardList.Count);
+	}
+
+	[Fact]
 	public void ACardPackIsBoughtOpenedAndPagedToItsLastCard()
 	{
 		Play.Start();

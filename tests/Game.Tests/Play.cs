@@ -25,6 +25,16 @@ static class Play
 	public static GameDB DB { get { return GlobalManager.instance.mGameDB; } }
 
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+	// What the game prints while act runs.
+	public static string Log(Action act)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter output = Console.Out;
+		Console.SetOut(log);
+		try { act(); } finally { Console.SetOut(output); }
+		return log.ToString();
+	}
 }
 
 // The database behind Server, read and written as the game does it.
@@ -37,6 +47,14 @@ static class Db
 		SqlHelper helper = new SqlHelper();
 		helper.Open(Path);
 		helper.ExecQuery("Update Gamer Set " + column + "=? Where UUID = 1", Crypt.Encrypt(value));
+		helper.Close();
+	}
+
+	public static void Exec(string sql, params object[] values)
+	{
+		SqlHelper helper = new SqlHelper();
+		helper.Open(Path);
+		helper.ExecQuery(sql, values);
 		helper.Close();
 	}
 
@@ -81,8 +99,10 @@ static class Cards
 	{
 		SqlHelper helper = new SqlHelper();
 		helper.Open(UnityEngine.Application.persistentDataPath + "/data.bytes");
+		helper.ExecQuery("BEGIN");
 		foreach (int[] c in cards)
 			helper.ExecQuery("INSERT INTO GamerCard (CardId, CharId, Grade, Lv, Xp, IsDefault) VALUES (?,?,?,?,0,0)", c[0], c[1], c[2], c[3]);
+		helper.ExecQuery("COMMIT");
 		helper.Close();
 		Play.Start(folder);
 	}

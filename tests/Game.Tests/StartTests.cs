@@ -39,7 +39,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ANullLoginAnswerShowsTheLoginErrorWithReloginAndQuit()
+	public void ANullLoginOrLevelAnswerShowsAnErrorWithRetryAndQuit()
 	{
 		GlobalManager gm = Play.Start();
 		gm.gameObject.SendMessage("OnLogin", null);
@@ -48,6 +48,11 @@ public class StartTests
 		Host.Do("tap NormalPop.ButtonA");
 		Assert.False(gm.mNormalPop.gameObject.activeSelf);
 		Assert.Contains("Lobby", PlayerLoop.LoadedScenes);
+
+		gm.gameObject.SendMessage("LoadLevelData", null);
+		Assert.Equal(Localization.instance.Get("ConnectionError"), gm.mNormalPop.mTitle.text);
+		Host.Do("tap NormalPop.ButtonA");
+		Assert.False(gm.mNormalPop.gameObject.activeSelf);
 
 		gm.gameObject.SendMessage("OnLogin", null);
 		Host.Do("tap NormalPop.ButtonB");
