@@ -46,9 +46,9 @@ public class BossWeapon : MonoBehaviour {
 				mTimer = 0;
 
 				int weaponCnt = mBossWeaponInfo[mLvBoss];
-                // Caps intensity by lowering it one step per volley, so it settles at weaponCnt -
-                // 1 after a few volleys.
-                mIntensity = mIntensity >= weaponCnt ? mIntensity - 1 : mIntensity;
+                // Caps intensity at weaponCnt - 1, so no volley fires more weapons than the boss
+                // has.
+                mIntensity = mIntensity >= weaponCnt ? weaponCnt - 1 : mIntensity;
                 int count = 0;
 
 				Debug.Log ("intensity : " + mIntensity);

@@ -615,7 +615,7 @@ public class BuildingManager
 				}
 				// The next stack starts lower, at 150, when the hero is grounded and not in a
 				// special. It starts at 180 during a tutorial jump and at 320 otherwise.
-				if (!this.mMain.mPlayer.mAir && !this.mMain.mPlayer.mSpecialing && !this.mMain.IsSpecialing && !this.mMain.mTutorial)
+				if (!this.mMain.mPlayer.mAir && !this.mMain.mPlayer.mSpecialing && !this.mMain.IsSpecialing && this.mMain.mTutorial.mStatus != Tutorial.Status.Jump)
 				{
 					this.mFallY = 150f;
 				}

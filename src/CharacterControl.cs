@@ -278,6 +278,7 @@ public class CharacterControl : MonoBehaviour {
     public void Change()
     {
         CancelInvoke("fade");
+        mPingPongCnt = 16;
     }
 
     private bool isGain;

@@ -51,9 +51,9 @@ public class Floor : MonoBehaviour {
 	void OnEnable(){
 		foreach(PackedSprite crack in mCracks)
 			crack.gameObject.SetActive(false);
-		// The current material colour is saved on every enable as the target the hit tint fades
-		// back to.
-		mNowColor = mSprite.renderer.material.GetColor("_Color");
+		// The current material colour is saved on enable as the target the hit tint fades back
+		// to, unless a tint is still fading back to the saved one.
+		if(!isHit) mNowColor = mSprite.renderer.material.GetColor("_Color");
 		IsDead = false;
 		IsSpecHit = false;
 	}

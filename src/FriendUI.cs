@@ -66,7 +66,7 @@ public class FriendUI : MonoBehaviour {
 	/// </summary>
 	void displayGage(){
 		
-		if(mFriendInfo.Count == 0)
+		if(mFriendInfo.Count == 0 || mNowIdx < 0)
 			return;
 
 		mFriendNameLabel.text = (mNowIdx+1) + " " +  mFriendInfo[mNowIdx].KakaoId;

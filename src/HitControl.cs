@@ -15,6 +15,7 @@ public class HitControl : MonoBehaviour
 	}
 
 	public void FadeOut() {
+		if (!isStartFade) mStartTime = Time.time;
 		isStartFade = true;
 	}
 

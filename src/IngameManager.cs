@@ -121,6 +121,7 @@ public class IngameManager : MonoBehaviour
 		StartCoroutine("checkScore");
         StartCoroutine("checkDayNight");
 
+        mTimeZone.SetTimeSpeed();
         mTimeZone.SetTimeZone();
     }
 

@@ -31,6 +31,8 @@ public class ItemSlot : MonoBehaviour
 		mHp.SetActive(false);
 		mShield.SetActive(false);
 		mDoubleGold.SetActive(false);
+		mCan.SetActive(false);
+		mSpec.SetActive(false);
 		
 		if(id == "Spurt") 	mSpurt.SetActive(true);
 		else if(id == "SuperJump")	mSuperJump.SetActive(true);

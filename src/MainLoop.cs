@@ -9,6 +9,7 @@ public class MainLoop : MonoBehaviour {
 	private float mCoolTimeChargeAmount = 0.007f;
 	private float mCoolTimeReduceAmount = 0.0003f;
 	private float mSpecialChargeAmount = 0.0005f;
+	private float mSpecialChargeSave;
 	public float mFiberChargeAmount = 0.001f;
 	private UnityEngine.Random mRandom = new UnityEngine.Random();
 
@@ -193,6 +194,7 @@ public class MainLoop : MonoBehaviour {
 		if(GlobalManager.instance.mShopDB.Spec){
 			mSpecialChargeAmount *= 1.2f;
 		}
+		mSpecialChargeSave = mSpecialChargeAmount;
 
 		mTutoManager = new TutorialManager();
 
@@ -466,9 +468,9 @@ public class MainLoop : MonoBehaviour {
 
 	public void block(bool isdown){
 		if(IsReturn()) return;
-		// Blocking needs more than 10% of the gauge. Each press costs 0.03 up front, and the gauge
-		// keeps draining through BlockCoolTimeReduce.
-		if(mBlockCTSprite.fillAmount <= 0.1f) return;
+		// Blocking needs more than 10% of the gauge; a release always goes through. Each press
+		// costs 0.03 up front, and the gauge keeps draining through BlockCoolTimeReduce.
+		if(isdown && mBlockCTSprite.fillAmount <= 0.1f) return;
 		isBlockPress = isdown;
 		if(isdown){
 			mBlockCoolTime -= 0.03f;
@@ -510,7 +512,7 @@ public class MainLoop : MonoBehaviour {
 		mCharacterControl.mSpec_Circle.gameObject.SetActive(false);
 		mCharacterControl.mSpec_Energy.gameObject.SetActive(false);
 		// While the gauge is not full, holding the button on the ground charges the special
-		// faster, at 0.002 instead of 0.0005, until release. Both the stored value and the sprite
+		// faster, at 0.002 instead of the rate set in Start, until release. Both the stored value and the sprite
 		// fill must reach 1 before the special can fire. The previous charge effects are destroyed
 		// at the start of every call, so they never stack.
 		if(mSpecialCoolTime < 1 || mSpecialCTSprite.fillAmount < 1){
@@ -528,12 +530,12 @@ public class MainLoop : MonoBehaviour {
 					mCharacterControl.mSpec_Energy.gameObject.SetActive(true);
 					mCharacterControl.SetAnim(CharacterControl.Status.SpecialReady);					
 				}else{
-					mSpecialChargeAmount = 0.0005f;
+					mSpecialChargeAmount = mSpecialChargeSave;
 					if(!mPlayer.mAir)
 						mCharacterControl.SetIdle(CharacterControl.Status.Idle);
 				}				
 			}else{
-				mSpecialChargeAmount = 0.0005f;
+				mSpecialChargeAmount = mSpecialChargeSave;
 				if(!mPlayer.mAir)
 					mCharacterControl.SetIdle(CharacterControl.Status.Idle);
 			}			
@@ -625,13 +627,13 @@ public class MainLoop : MonoBehaviour {
 			}
 		}else if(mGameState == 1){
 			mCharacterControl.mSpec_Ready.DoAnim("anim");
-			// The frame index grows with the number of updates multiplied by the frame-time scale
-			// (deltaTime * 50), so at 50 fps it advances one frame per update.
-			int curFrame = (int)(mSpecFrame * fixedTime);
+			// The frame index adds up each update's frame-time scale (deltaTime * 50), so at 50 fps
+			// it advances one frame per update.
+			int curFrame = (int)mSpecFrame;
 			mCharacterControl.mSpec_Ready.SetCurFrame(curFrame);
 			mCharacterControl.PlayAnim(CharacterControl.Status.SpecialReady, curFrame);
 			
-			mSpecFrame++;
+			mSpecFrame += fixedTime;
 			CheckPlayer(fixedTime);
 			CheckPowerBall();
 			
@@ -836,7 +838,7 @@ public class MainLoop : MonoBehaviour {
 		mCharacterControl.mSpriteSpot.gameObject.SetActive(true);
 		// The HP bar refills to half over 1.2 s through fillSprite.
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 0.5f, "time",1.2f, 
-			"easytype", iTween.EaseType.easeInCubic, "onupdate", "fillSprite", "onupdatetarget", this.gameObject));
+			"easetype", iTween.EaseType.easeInCubic, "onupdate", "fillSprite", "onupdatetarget", this.gameObject));
 		yield return new WaitForSeconds(1.5f);
 		mIngameManager.mLastSpurtAnim.Play("SuperJumpBack");
 		yield return new WaitForSeconds(0.2f);

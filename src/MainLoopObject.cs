@@ -57,7 +57,7 @@ public class MainLoopObject : MonoBehaviour {
             else
                 mPlayer.SetAnim(CharacterControl.Status.JumpIdle);
         }
-        if (Input.GetKeyDown(KeyCode.UpArrow))
+        if (Input.GetKeyDown(KeyCode.UpArrow) && mPlayerStatus == PlayerStatus.Idle)
         {
             mPlayer.SetAnim(CharacterControl.Status.Jump);
             mPlayerStatus = PlayerStatus.Jump;

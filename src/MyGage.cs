@@ -44,6 +44,7 @@ public class MyGage : MonoBehaviour {
         if (life <= 0)
             life = 0;
         mHpLabel.text = (int)life  + "/" + mFullLife;
+        mGage.fillAmount = life / mFullLife;
     }
     public void SetWave(int wave)
     {

@@ -136,7 +136,6 @@ public class Player
 		mDefence = detail.Defence * 0.01f;
 		mSpeed = detail.Speed;
 		// Replaces the 0.06 default with the per-speed table value, e.g. Speed 3 gives 0.100.
-		// SetFiberTime(false) later resets gravity to 0.06, not to this value.
 		mGravity = mGravityStat[mSpeed-1];
 		mCooltime = detail.Cooltime;
 		mSpecial = detail.Special;
@@ -879,7 +878,7 @@ public class Player
 		}
 		else
 		{
-			mGravity = 0.06f;
+			mGravity = mGravityStat[mSpeed-1];
 		}
 	}
 	

@@ -82,6 +82,10 @@ public class TimeZone : MonoBehaviour {
 						mMilliSec = 99;
 						mSecond --;
 					}
+					else
+					{
+						mMilliSec = 0;
+					}
 				}
 				
 				//	Tick 10's Time	//

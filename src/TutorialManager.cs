@@ -84,7 +84,7 @@ public class TutorialManager
         {
             GameManager.IsGamePause = true;
             mTutoTime = Time.time;
-            mTutoPop.SetTuto(mMain, "방어하기", "궁극기가 개방되었습니다. \n궁극기를 쓰면 로봇 건물들에게 큰 데미지를 한번에 줄 수가 있습니다.\n(궁극기 버튼을 누르고 있으면 더 빨리 에너지를 채울 수 있습니다.)", mStep);
+            mTutoPop.SetTuto(mMain, "궁극기 쓰기", "궁극기가 개방되었습니다. \n궁극기를 쓰면 로봇 건물들에게 큰 데미지를 한번에 줄 수가 있습니다.\n(궁극기 버튼을 누르고 있으면 더 빨리 에너지를 채울 수 있습니다.)", mStep);
         }
 
         isTutoStart = true;

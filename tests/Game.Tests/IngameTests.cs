@@ -3,13 +3,13 @@ using Xunit;
 
 public class IngameTests
 {
-	static MainLoop StartRun(string tuto, int item = 0)
+	static MainLoop StartRun(string tuto, int item = -1, string folder = null)
 	{
-		string folder = Play.NewFolder();
+		folder = folder ?? Play.NewFolder();
 		if (tuto != null) PlayerPrefs.SetString("TUTO", tuto);
 		Play.Start(folder);
 		Host.Do("tap LobbyManager.ReadyDelegate");
-		if (item > 0) Host.Do("tap ShopManager.ClickRecommandSlot " + item);
+		if (item >= 0) Host.Do("tap ShopManager.ClickRecommandSlot " + item);
 		Host.Do("tap ShopManager.StartDelegate");
 		Host.Do("wait 5");
 		return Play.Find<MainLoop>();
@@ -90,7 +90,8 @@ public class IngameTests
 		Assert.True(GameManager.IsGameOver);
 		Assert.Equal(Play.DB.mGameScore.ToString(), main.mResultPop.mTotal.text);
 
-		main = StartRun("Spec");
+		main = StartRun("Spec", 0);
+		Assert.True(GlobalManager.instance.mShopDB.LifeUp);
 		Host.Do("wait 120");
 		Assert.True(GameManager.IsGameOver);
 		Assert.Equal(0, main.mIngameManager.mTimeZone.GetSecond());
@@ -110,5 +111,49 @@ public class IngameTests
 		Host.Do("wait 120");
 		Assert.True(GameManager.IsGameOver);
 		Assert.Equal(Play.DB.mGameScore.ToString(), main.mResultPop.mTotal.text);
+	}
+
+	[Fact]
+	public void BlockAndSpecialButtonsKeepTheirGauges()
+	{
+		string folder = Play.NewFolder();
+		Play.Start(folder);
+		Db.Exec("Update GamerCard Set Lv = 3 Where CardId = 1");
+		MainLoop main = StartRun("Spec", -1, folder);
+		JoyStick joy = Play.Find<JoyStick>();
+		Host.Do("tap JoyStick.SpecDelegate");
+		Host.Do("wait 4");
+		// A second of charge at the rate the cooltime stat gives (mCooltime * 0.00002 a hundredth).
+		float before = main.mSpecialCTSprite.fillAmount;
+		Host.Do("wait 1");
+		Assert.InRange(main.mSpecialCTSprite.fillAmount - before, main.mPlayer.mCooltime * 0.0019f, main.mPlayer.mCooltime * 0.0021f);
+
+		joy.gameObject.SendMessage("BlockDelegate", true);
+		Assert.True(main.mPlayer.mGuard);
+		for (int i = 0; i < 300 && main.mBlockCTSprite.fillAmount > 0.1f; i++) Host.Do("wait 0.01");
+		joy.gameObject.SendMessage("BlockDelegate", false);
+		Assert.False(main.mPlayer.mGuard);
+	}
+
+	[Fact]
+	public void PassingTheLastRivalBelowThePlayerHidesTheRivalGauge()
+	{
+		string folder = Play.NewFolder();
+		Play.Start(folder);
+		Db.Exec("Delete From Score Where Name <> ?", SystemInfo.deviceUniqueIdentifier);
+		Db.Exec("Update Score Set Score = ?", Crypt.Encrypt(5));
+		Db.Exec("INSERT INTO Score (Name, Score, Pic) VALUES (?,?,?)", "Rival", Crypt.Encrypt(1), "Pic001");
+
+		MainLoop main = null;
+		string log = Play.Log(() =>
+		{
+			main = StartRun("Spec", -1, folder);
+			Assert.True(main.mIngameManager.mFriendGage.gameObject.activeSelf);
+			for (int i = 0; i < 20 && Play.DB.mGameScore <= 1; i++) Host.Do("key Z");
+			Host.Do("wait 2");
+		});
+		Assert.True(Play.DB.mGameScore > 1);
+		Assert.DoesNotContain("Exception", log);
+		Assert.False(main.mIngameManager.mFriendGage.gameObject.activeSelf);
 	}
 }
