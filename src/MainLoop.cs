@@ -512,8 +512,8 @@ public class MainLoop : MonoBehaviour {
 		mCharacterControl.mSpec_Circle.gameObject.SetActive(false);
 		mCharacterControl.mSpec_Energy.gameObject.SetActive(false);
 		// While the gauge is not full, holding the button on the ground charges the special
-		// faster, at 0.002 instead of the rate set in Start, until release. Both the stored value and the sprite
-		// fill must reach 1 before the special can fire. The previous charge effects are destroyed
+		// faster, at 0.002 instead of the rate set in Start, until release. Both the stored value
+		// and the sprite fill must reach 1 before the special can fire. The previous charge effects are destroyed
 		// at the start of every call, so they never stack.
 		if(mSpecialCoolTime < 1 || mSpecialCTSprite.fillAmount < 1){
 			if(isdown){
