@@ -44,10 +44,7 @@ static class Db
 
 	public static void Set(string column, object value)
 	{
-		SqlHelper helper = new SqlHelper();
-		helper.Open(Path);
-		helper.ExecQuery("Update Gamer Set " + column + "=? Where UUID = 1", Crypt.Encrypt(value));
-		helper.Close();
+		Exec("Update Gamer Set " + column + "=? Where UUID = 1", Crypt.Encrypt(value));
 	}
 
 	public static void Exec(string sql, params object[] values)
