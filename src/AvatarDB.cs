@@ -64,7 +64,7 @@ public class AvatarDB
 	/// <summary>
 	/// Returns null for an out-of-range index. Each call wraps the entry in a new ItemInfo.
 	/// </summary>
-	public ItemInfo GetFriendInfo(int index)
+	public ItemInfo GetAvatarInfo(int index)
 	{
 		if( index >= 0 && index < dataCount )
 		{

@@ -88,13 +88,13 @@ public class CombineUI : MonoBehaviour
 			mXBtn[i].gameObject.SetActive(false);
 		}
 
-		int num = 0;
+		int index = 0;
 		foreach(AvatarInfo avatarInfo in mSelectCardList)
 		{
-			mCards[num].SetCard(avatarInfo);
-			mCards[num].gameObject.SetActive(true);
-			mXBtn[num].gameObject.SetActive(true);
-			num++;
+			mCards[index].SetCard(avatarInfo);
+			mCards[index].gameObject.SetActive(true);
+			mXBtn[index].gameObject.SetActive(true);
+			index++;
 		}
 
 		if(mSelectCardList.Count == 0)
@@ -147,11 +147,11 @@ public class CombineUI : MonoBehaviour
 	private void NCombine()
 	{
 		int[] AIdList = new int[mSelectCardList.Count];
-		int num = 0;
+		int index = 0;
 		foreach(AvatarInfo avatarInfo in mSelectCardList)
 		{
-			AIdList[num] = avatarInfo.Aid;
-			num++;
+			AIdList[index] = avatarInfo.Aid;
+			index++;
 		}
 
 		GlobalManager.instance.mServer.CardMix(this.gameObject, "OnCombineComplete", AIdList);

@@ -130,15 +130,15 @@ public class GlobalManager : MonoBehaviour {
             mNormalPop.SetNormalPop(getLoc("LoginError"), getLoc("ConnectionErrorOkQuit"), false, getLoc("Ok"), getLoc("Cancel"), gameObject, new string[] { "relogin", "quit" }, string.Empty);
         } else {
 
-            mGameDB.mUserCan = (int)obj.GetInt("Can");
-            mGameDB.mUserGold = (int)obj.GetInt("Gold");
-            mGameDB.mUserCrystal = (int)obj.GetInt("Crystal");
+            mGameDB.mUserCan = obj.GetInt("Can");
+            mGameDB.mUserGold = obj.GetInt("Gold");
+            mGameDB.mUserCrystal = obj.GetInt("Crystal");
           
             mGameDB.mNextCan = DateTime.Parse(obj.GetString("NextCan"));
             Debug.Log("OnReLogin and NextCan Time");
             Debug.Log(mGameDB.mNextCan);
 
-            mGameDB.mBoosterID = (int)obj.GetInt("Booster");
+            mGameDB.mBoosterID = obj.GetInt("Booster");
 
             // The hero table is rebuilt from scratch; a duplicate AId in the response would make
             // Add throw.
@@ -146,11 +146,11 @@ public class GlobalManager : MonoBehaviour {
             JSONObject[] avatarArray = obj.GetJSONArray("Avatars");
             foreach (JSONObject avatar in avatarArray) {
                 AvatarInfo info = new AvatarInfo();
-                info.Aid = (int)avatar.GetInt("AId");
-                info.ChId = (int)avatar.GetInt("ChId");
-                info.Grade = (int)avatar.GetInt("Grade");
-                info.Lv = (int)avatar.GetInt("Lv");
-                info.Xp = (int)avatar.GetInt("Xp");
+                info.Aid = avatar.GetInt("AId");
+                info.ChId = avatar.GetInt("ChId");
+                info.Grade = avatar.GetInt("Grade");
+                info.Lv = avatar.GetInt("Lv");
+                info.Xp = avatar.GetInt("Xp");
                 info.Default = avatar.GetBoolean("IsDefault");
                 mGameDB.mAvatars.Add(info.Aid, info);
             }
@@ -171,26 +171,26 @@ public class GlobalManager : MonoBehaviour {
 			return;
 		} else {
 			 
-			mGameDB.mUserCan = (int)obj.GetInt("Can");
-	        mGameDB.mUserGold = (int)obj.GetInt("Gold");
-	        mGameDB.mUserCrystal = (int)obj.GetInt("Crystal");
+			mGameDB.mUserCan = obj.GetInt("Can");
+	        mGameDB.mUserGold = obj.GetInt("Gold");
+	        mGameDB.mUserCrystal = obj.GetInt("Crystal");
 
 	        mGameDB.mNextCan = DateTime.Parse(obj.GetString("NextCan"));
 	        Debug.Log("OnLogin and NextCan Time");
 	        Debug.Log(mGameDB.mNextCan);
 	        Debug.Log(DateTime.Now);
 
-	        mGameDB.mBoosterID = (int)obj.GetInt("Booster");
+	        mGameDB.mBoosterID = obj.GetInt("Booster");
 
 	        mGameDB.mAvatars = new Dictionary<int, AvatarInfo>();
 	        JSONObject[] avatarArray = obj.GetJSONArray("Avatars");
 	        foreach (JSONObject avatar in avatarArray) {
 	            AvatarInfo info = new AvatarInfo();
-				info.Aid = (int)avatar.GetInt("AId");
-	            info.ChId = (int)avatar.GetInt("ChId");
-				info.Grade = (int)avatar.GetInt("Grade");
-	            info.Lv = (int)avatar.GetInt("Lv");
-				info.Xp = (int)avatar.GetInt("Xp");
+				info.Aid = avatar.GetInt("AId");
+	            info.ChId = avatar.GetInt("ChId");
+				info.Grade = avatar.GetInt("Grade");
+	            info.Lv = avatar.GetInt("Lv");
+				info.Xp = avatar.GetInt("Xp");
 				info.Default = avatar.GetBoolean("IsDefault");
 	            mGameDB.mAvatars.Add(info.Aid, info);
 	        }
@@ -218,11 +218,11 @@ public class GlobalManager : MonoBehaviour {
 			Debug.Log("grade...");
 			foreach (JSONObject o in gradeArray) {
 				GradeInfo info = new GradeInfo();
-				info.Grade = (int)o.GetInt("Grade");
-				info.Lv = (int)o.GetInt("Lv");
-				info.Xp = (int)o.GetInt("Xp");
-				info.Exp = (int)o.GetInt("Exp");
-				info.Gold = (int)o.GetInt("Gold");
+				info.Grade = o.GetInt("Grade");
+				info.Lv = o.GetInt("Lv");
+				info.Xp = o.GetInt("Xp");
+				info.Exp = o.GetInt("Exp");
+				info.Gold = o.GetInt("Gold");
 	
 				if(!mGameDB.mGradeDict.ContainsKey(info.Grade)) {
 					mGameDB.mGradeDict.Add(info.Grade, new Dictionary<int,GradeInfo>());
@@ -234,7 +234,7 @@ public class GlobalManager : MonoBehaviour {
 			}
 		
 		}
-		// Level data is requested even if the grade fetch failed and regrade has been queued.
+		// Third step of the startup chain; a failed grade fetch has returned above.
 		mServer.GetLevelData(gameObject, "LoadLevelData");
 	}
 	
@@ -249,20 +249,20 @@ public class GlobalManager : MonoBehaviour {
 		
 		// Re-parses the response with LitJson, then takes the first nine "list" entries as three
 		// heroes with three grades each.
-		JsonData SampleJson = LitJson.JsonMapper.ToObject(json.ToString());
+		JsonData levelJson = LitJson.JsonMapper.ToObject(json.ToString());
 		
 		//사무라이 데이터 분류
-		JsonData ss1 = SampleJson["list"][0]; //사무라이 1급
-		JsonData ss2 = SampleJson["list"][1]; //사무라이 2급
-		JsonData ss3 = SampleJson["list"][2]; //사무라이 3급
+		JsonData ss1 = levelJson["list"][0]; //사무라이 1급
+		JsonData ss2 = levelJson["list"][1]; //사무라이 2급
+		JsonData ss3 = levelJson["list"][2]; //사무라이 3급
 		//닌자 데이터 분류
-		JsonData ni1 = SampleJson["list"][3]; //닌자 1급
-		JsonData ni2 = SampleJson["list"][4]; //닌자 2급
-		JsonData ni3 = SampleJson["list"][5]; //닌자 3급
+		JsonData ni1 = levelJson["list"][3]; //닌자 1급
+		JsonData ni2 = levelJson["list"][4]; //닌자 2급
+		JsonData ni3 = levelJson["list"][5]; //닌자 3급
 		//무사 데이터 분류
-		JsonData mu1 = SampleJson["list"][6]; //무사 1급
-		JsonData mu2 = SampleJson["list"][7]; //무사 2급
-		JsonData mu3 = SampleJson["list"][8]; //무사 3급
+		JsonData mu1 = levelJson["list"][6]; //무사 1급
+		JsonData mu2 = levelJson["list"][7]; //무사 2급
+		JsonData mu3 = levelJson["list"][8]; //무사 3급
 		
 		
 		// The first argument is the hero id (1 to 3) and the second is the grade (1 to 3); this
@@ -307,23 +307,23 @@ public class GlobalManager : MonoBehaviour {
 		
 	
 		
-		if(obj == null || (int)obj.GetInt("Code") != 0) {
+		if(obj == null || obj.GetInt("Code") != 0) {
 			SetLoading(false, false);
 			mNormalPop.SetNormalPop(getLoc("ConnectionError"), getLoc("ConnectionErrorOkQuit"), false, getLoc("Ok"),getLoc("Cancel"), gameObject, new string[]{"rewage", "quit"}, string.Empty);
 			return;
 		} else {
 			Debug.Log(obj);
 			AvatarInfo info = new AvatarInfo();
-			info.Aid = (int)obj.GetInt("AId");
-			info.ChId = (int)obj.GetInt("ChId");
-			info.Grade = (int)obj.GetInt("Grade");
-			info.Lv = (int)obj.GetInt("Lv");
-			info.Xp = (int)obj.GetInt("Xp");
+			info.Aid = obj.GetInt("AId");
+			info.ChId = obj.GetInt("ChId");
+			info.Grade = obj.GetInt("Grade");
+			info.Lv = obj.GetInt("Lv");
+			info.Xp = obj.GetInt("Xp");
 			info.Default = false;
 			
 			// The reward gold is added both to the wallet and to mDailyBonusCash, which is what
 			// the lobby presumably shows.
-			mGameDB.mUserGold += (int)obj.GetInt("Gold");
+			mGameDB.mUserGold += obj.GetInt("Gold");
 			
 			// Throws if the granted AId is already in the hero table.
 			mGameDB.mAvatars.Add(info.Aid, info);
@@ -331,7 +331,7 @@ public class GlobalManager : MonoBehaviour {
 			Debug.Log("daily... aid " + info.Aid);
 		
 			mGameDB.mBonusAvatar = info;
-			mGameDB.mDailyBonusCash = (int)obj.GetInt("Gold");
+			mGameDB.mDailyBonusCash = obj.GetInt("Gold");
 		}
 		
 		Application.LoadLevelAsync("Lobby");

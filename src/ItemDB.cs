@@ -61,30 +61,30 @@ public class ItemDB
     /// <summary>
     /// Returns null for any index outside 0..count-1, including when there is no "Item" array.
     /// </summary>
-    public ItemInfo GetFriendInfo(int index)
+    public ItemInfo GetItemInfo(int index)
     {
-        if (index >= 0 && index < friendsCount)
+        if (index >= 0 && index < itemsCount)
         {
-            return new ItemInfo(friends[index]);
+            return new ItemInfo(items[index]);
         }
         return null;
     }
 
 
 
-    public JSONObject[] friends
+    public JSONObject[] items
     {
         // Fetched from DATA again on each access.
         get { return DATA.GetJSONArray("Item"); }
     }
 
-    public int friendsCount
+    public int itemsCount
     {
         get
         {
-            if (friends != null)
+            if (items != null)
             {
-                return friends.Length;
+                return items.Length;
             }
             return 0;
         }

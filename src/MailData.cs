@@ -68,7 +68,7 @@ public class MailData {
 	}
 
 	#region Propertys
-	public JSONObject[] friends
+	public JSONObject[] mails
 	{
 		// The list is read from the "Rank" array on every access.
 		get { return DATA.GetJSONArray("Rank"); }
@@ -76,26 +76,26 @@ public class MailData {
 	#endregion
 
 	#region API
-	public int friendsCount
+	public int mailsCount
 	{
 		get
 		{
-			if(friends != null)
+			if(mails != null)
 			{
-				return friends.Length;
+				return mails.Length;
 			}
 			return 0;
 		}
 	}
 	
 	/// <summary>
-	/// Returns null for an index outside 0 to friendsCount - 1, including when the array is absent.
+	/// Returns null for an index outside 0 to mailsCount - 1, including when the array is absent.
 	/// </summary>
 	public DataInfo GetDataInfo(int index)
 	{
-		if(index >= 0 && index < friendsCount)
+		if(index >= 0 && index < mailsCount)
 		{
-			return new DataInfo(friends[index]);
+			return new DataInfo(mails[index]);
 		}
 		return null;
 	}

@@ -36,11 +36,11 @@ public class MaterialWindow : MonoBehaviour
 		if(mCardMananger.mSelectMaterialCardList.Count > 0)
 		{
 			int[] aidList = new int[mCardMananger.mSelectMaterialCardList.Count];
-			int num=0;
+			int index=0;
 			foreach(KeyValuePair<int, Card> pair in mCardMananger.mSelectMaterialCardList)
 			{
-				aidList[num] = pair.Key;
-				num++;
+				aidList[index] = pair.Key;
+				index++;
 			}
 			GlobalManager.instance.mServer.GetStrengthAmount(this.gameObject, "OnStrengthPrice", aidList);
 		}
@@ -87,11 +87,11 @@ public class MaterialWindow : MonoBehaviour
 		mForceMachine.SetForce();
 
 		int[] aidList = new int[mCardMananger.mSelectMaterialCardList.Count];
-		int num=0;
+		int index=0;
 		foreach(KeyValuePair<int, Card> pair in mCardMananger.mSelectMaterialCardList)
 		{
-			aidList[num] = pair.Key;
-			num++;
+			aidList[index] = pair.Key;
+			index++;
 		}
 
 		GlobalManager.instance.mServer.CardReinforce(mCardMananger.gameObject, "OnReinforceComplete", mCardMananger.mMaterialCardID, aidList);

@@ -30,7 +30,7 @@ public class ShopData {
 		/// </summary>
 		public string disc {
 			get {
-				return this.mJson.GetString (DataType.Disc.ToString ());;
+				return this.mJson.GetString (DataType.Disc.ToString ());
 			}
 		}
 		
@@ -41,7 +41,7 @@ public class ShopData {
 		}
 		public int count {
 			get {
-				return this.mJson.GetInt (DataType.Count.ToString ());;
+				return this.mJson.GetInt (DataType.Count.ToString ());
 			}
 		}
 		public double price {
@@ -53,9 +53,9 @@ public class ShopData {
 	}
 	
 	public ShopData(){
-		TextAsset mLocations = Resources.Load ("ShopData") as TextAsset;
+		TextAsset asset = Resources.Load ("ShopData") as TextAsset;
 		
-		DATA = new JSONObject (mLocations.text);
+		DATA = new JSONObject (asset.text);
 	}
 	string mSection;
 	/// <summary>
