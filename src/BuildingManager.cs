@@ -48,7 +48,7 @@ public class BuildingManager
 
 	private float mBounceValue;
 
-	public List<BuildingManager.Building> mBuilding = new List<BuildingManager.Building>();
+	public List<Building> mBuilding = new List<Building>();
 
 	private System.Random mRandom = new System.Random();
 
@@ -76,7 +76,7 @@ public class BuildingManager
 
 	private float mEnemyTerm = 10f;
 
-	public BuildingManager.BossStatus mBossStatus;
+	public BossStatus mBossStatus;
 
 	private List<GameObject> mHit = new List<GameObject>();
 
@@ -114,7 +114,7 @@ public class BuildingManager
 
 	private float GetFloorHeight()
 	{
-		if (this.mBossStatus != BuildingManager.BossStatus.None)
+		if (this.mBossStatus != BossStatus.None)
 		{
 			return 25f;
 		}
@@ -137,16 +137,16 @@ public class BuildingManager
 			// Wave numbers one below a multiple of ten start a boss, unless a boss is already
 			// Ready. Example: at mWave 9, (9+1)%10 is 0, so the tenth drop is a boss. The Wait
 			// status also keeps the None branch below from picking a normal stack.
-			if ((this.mWave + 1) % 10 == 0 && this.mWave != 0 && this.mBossStatus != BuildingManager.BossStatus.Ready)
+			if ((this.mWave + 1) % 10 == 0 && this.mWave != 0 && this.mBossStatus != BossStatus.Ready)
 			{
 				this.mFallY = 320f;
 				this.mSelectedBuildingIndex = 2;
-				this.mBossStatus = BuildingManager.BossStatus.Wait;
+				this.mBossStatus = BossStatus.Wait;
 				this.mBossTime = Time.time;
 				this.mLastBuildingY = this.mFallY;
 				this.mMain.mIngameManager.EnterBoss();
 			}
-			else if (this.mBossStatus == BuildingManager.BossStatus.None)
+			else if (this.mBossStatus == BossStatus.None)
 			{
 				// Wave numbers that are multiples of ten, except zero, drop the bomb stack.
 				// Example: waves 10, 20 and 30. This comes right after the boss, which was wave 9,
@@ -173,8 +173,8 @@ public class BuildingManager
 				// addFloorCount grows by one on each normal wave while the game level maps to 1
 				// under the modulo 8 cycle. It is capped at 15, so the random stack height stays
 				// in 2..19.
-				int num = (GameManager.mGameLevel - 1) % 8;
-				if (num == 1)
+				int levelCycle = (GameManager.mGameLevel - 1) % 8;
+				if (levelCycle == 1)
 				{
 					this.addFloorCount++;
 				}
@@ -183,23 +183,23 @@ public class BuildingManager
 					this.addFloorCount = 15;
 				}
 				// Next's upper bound is exclusive. With addFloorCount 0 this gives 2 to 4 floors.
-				int num2 = this.mRandom.Next(2, 5 + this.addFloorCount);
+				int floorCount = this.mRandom.Next(2, 5 + this.addFloorCount);
 				// Floor variety grows every three waves, up to prefab index 9. Example: wave 12
-				// gives num3 4, so prefabs B0 to B4 can appear. num4 keeps its last value between
-				// iterations, but it is redrawn whenever num3 > 0.
-				int num3 = this.mWave / 3;
-				int num4 = 0;
-				num3 = ((num3 <= 9) ? num3 : 9);
-				for (int i = 0; i < num2; i++)
+				// gives maxPrefab 4, so prefabs B0 to B4 can appear. prefab keeps its last value
+				// between iterations, but it is redrawn whenever maxPrefab > 0.
+				int maxPrefab = this.mWave / 3;
+				int prefab = 0;
+				maxPrefab = ((maxPrefab <= 9) ? maxPrefab : 9);
+				for (int i = 0; i < floorCount; i++)
 				{
-					BuildingManager.Building building = new BuildingManager.Building();
+					Building building = new Building();
 					building.mSelectedBuildingIndex = this.mSelectedBuildingIndex;
-					if (num3 > 0)
+					if (maxPrefab > 0)
 					{
-						num4 = MTRandom.Range(0, num3 + 1);
+						prefab = MTRandom.Range(0, maxPrefab + 1);
 					}
-					building.mIndex = num4;
-					building.mGameObject = this.loadPrefab("Building/B" + num4);
+					building.mIndex = prefab;
+					building.mGameObject = this.loadPrefab("Building/B" + prefab);
 					building.mGameObject.transform.parent = this.mMain.mBossPoint;
 					building.mFloor = building.mGameObject.GetComponent<Floor>();
 					building.mSprite = building.mFloor.mSprite;
@@ -210,66 +210,66 @@ public class BuildingManager
 				// bottom, and the weakest is on top at Count-1, where hits land first. The
 				// comparer truncates the difference to an int, so lives less than 1 apart count as
 				// equal.
-				this.mBuilding.Sort((BuildingManager.Building buildingX, BuildingManager.Building buildingY) => (int)(buildingY.mLife - buildingX.mLife));
+				this.mBuilding.Sort((buildingX, buildingY) => (int)(buildingY.mLife - buildingX.mLife));
 				// Index 0 is placed highest in the drop, at mFallY + Count*h, and each later index
 				// is one floor height lower. Example: 3 floors with h = 24 and mFallY = 320 sit at
 				// y 392, 368 and 344.
-				float floorHeight = (float)this.mBuilding.Count * this.GetFloorHeight();
+				float floorHeight = this.mBuilding.Count * this.GetFloorHeight();
 				for (int j = 0; j < this.mBuilding.Count; j++)
 				{
-					this.mBuilding[j].mY = this.mFallY + floorHeight - (float)j * this.GetFloorHeight();
+					this.mBuilding[j].mY = this.mFallY + floorHeight - j * this.GetFloorHeight();
 					this.mBuilding[j].mGameObject.transform.position = new Vector3(320f, this.mBuilding[j].mY, -5f);
 				}
 				this.mVy = 0f;
 				// Fall acceleration grows in steps every four waves. Example: wave 8 gives 0.015 +
 				// 2*0.0042 = 0.0234.
-				this.mWeight = 0.015f + (float)(this.mWave / 4) * 0.0042f;
+				this.mWeight = 0.015f + (this.mWave / 4) * 0.0042f;
 			}
 			else if (this.mSelectedBuildingIndex == 1)
 			{
-				for (int k = 0; k < 20; k++)
+				for (int i = 0; i < 20; i++)
 				{
-					BuildingManager.Building building2 = new BuildingManager.Building();
-					building2.mSelectedBuildingIndex = this.mSelectedBuildingIndex;
-					building2.mIndex = k;
-					building2.mGameObject = this.loadPrefab("Building/B_Bomb");
-					building2.mGameObject.transform.parent = this.mMain.mBossPoint;
-					building2.mFloor = building2.mGameObject.GetComponent<Floor>();
-					building2.mSprite = building2.mFloor.mSprite;
-					building2.mLife = building2.mFloor.mLife;
-					this.mBuilding.Add(building2);
+					Building building = new Building();
+					building.mSelectedBuildingIndex = this.mSelectedBuildingIndex;
+					building.mIndex = i;
+					building.mGameObject = this.loadPrefab("Building/B_Bomb");
+					building.mGameObject.transform.parent = this.mMain.mBossPoint;
+					building.mFloor = building.mGameObject.GetComponent<Floor>();
+					building.mSprite = building.mFloor.mSprite;
+					building.mLife = building.mFloor.mLife;
+					this.mBuilding.Add(building);
 				}
-				float floorHeight2 = (float)this.mBuilding.Count * this.GetFloorHeight();
-				for (int l = 0; l < this.mBuilding.Count; l++)
+				float floorHeight = this.mBuilding.Count * this.GetFloorHeight();
+				for (int j = 0; j < this.mBuilding.Count; j++)
 				{
-					this.mBuilding[l].mY = this.mFallY + floorHeight2 - (float)l * this.GetFloorHeight();
-					this.mBuilding[l].mGameObject.transform.position = new Vector3(320f, this.mBuilding[l].mY, -5f);
+					this.mBuilding[j].mY = this.mFallY + floorHeight - j * this.GetFloorHeight();
+					this.mBuilding[j].mGameObject.transform.position = new Vector3(320f, this.mBuilding[j].mY, -5f);
 				}
 				this.mVy = 0f;
 				// The bomb stack speeds up faster per step than a normal stack, by 0.005 instead
 				// of 0.0042.
-				this.mWeight = 0.015f + (float)(this.mWave / 4) * 0.005f;
+				this.mWeight = 0.015f + (this.mWave / 4) * 0.005f;
 			}
 			else if (this.mSelectedBuildingIndex == 2)
 			{
-				for (int m = 0; m < 1; m++)
+				for (int i = 0; i < 1; i++)
 				{
-					BuildingManager.Building building3 = new BuildingManager.Building();
-					building3.mBoss = true;
-					building3.mSelectedBuildingIndex = this.mSelectedBuildingIndex;
-					building3.mIndex = m;
-					building3.mGameObject = this.mMain.mIngameManager.mBossManager.GetBoss(m);
-					building3.mGameObject.transform.parent = this.mMain.mBossPoint;
-					building3.mSprite = building3.mGameObject.GetComponent<PackedSprite>();
-					building3.mFloor = building3.mGameObject.GetComponent<Floor>();
-					building3.mLife = this.mMain.mIngameManager.mBossManager.GetLife();
-					this.mBuilding.Add(building3);
+					Building building = new Building();
+					building.mBoss = true;
+					building.mSelectedBuildingIndex = this.mSelectedBuildingIndex;
+					building.mIndex = i;
+					building.mGameObject = this.mMain.mIngameManager.mBossManager.GetBoss(i);
+					building.mGameObject.transform.parent = this.mMain.mBossPoint;
+					building.mSprite = building.mGameObject.GetComponent<PackedSprite>();
+					building.mFloor = building.mGameObject.GetComponent<Floor>();
+					building.mLife = this.mMain.mIngameManager.mBossManager.GetLife();
+					this.mBuilding.Add(building);
 				}
-				float floorHeight3 = (float)this.mBuilding.Count * this.GetFloorHeight();
-				for (int n = 0; n < this.mBuilding.Count; n++)
+				float floorHeight = this.mBuilding.Count * this.GetFloorHeight();
+				for (int j = 0; j < this.mBuilding.Count; j++)
 				{
-					this.mBuilding[n].mY = this.mFallY + floorHeight3 - (float)n * this.GetFloorHeight();
-					this.mBuilding[n].mGameObject.transform.position = new Vector3(320f, this.mBuilding[n].mY, -5f);
+					this.mBuilding[j].mY = this.mFallY + floorHeight - j * this.GetFloorHeight();
+					this.mBuilding[j].mGameObject.transform.position = new Vector3(320f, this.mBuilding[j].mY, -5f);
 				}
 				// The boss falls with a fixed slow gravity that does not depend on the wave.
 				this.mWeight = 0.0035f;
@@ -280,7 +280,7 @@ public class BuildingManager
 		}
 		else
 		{
-			if (this.mBossStatus == BuildingManager.BossStatus.OverReady)
+			if (this.mBossStatus == BossStatus.OverReady)
 			{
 				// Waits 0.6 s of real time after the killing blow before the dead boss falls.
 				// During this wait the slow-motion timeScale set in Hit still applies.
@@ -289,36 +289,28 @@ public class BuildingManager
 					return;
 				}
 				Time.timeScale = 1f;
-				int num5 = 0;
-				while (num5 < this.mBuilding.Count)
+				for (int i = 0; i < this.mBuilding.Count; i++)
 				{
-					this.mBuilding[num5].mY -= this.mVy * fixedTime;
-					this.mBuilding[num5].mGameObject.transform.position = new Vector3(320f, this.mBuilding[num5].mY, 90f);
-					num5++;
+					this.mBuilding[i].mY -= this.mVy * fixedTime;
+					this.mBuilding[i].mGameObject.transform.position = new Vector3(320f, this.mBuilding[i].mY, 90f);
 				}
 				// When the last entry drops below the hero's stand line, the dead-boss flame turns
 				// on and the status moves to Over.
 				if (this.mBuilding[this.mBuilding.Count - 1].mY < this.mMain.mPlayer.mCharacterStandPosY)
 				{
 					this.mMain.mIngameManager.mBossDeadFlame.SetActive(true);
-					iTween.ShakePosition(this.mMain.mBossPoint.gameObject, iTween.Hash(new object[]
-					{
-						"amount",
-						new Vector3(2.2f, 2.2f, 0f),
-						"time",
-						1f
-					}));
-					this.mBossStatus = BuildingManager.BossStatus.Over;
+					iTween.ShakePosition(this.mMain.mBossPoint.gameObject, iTween.Hash("amount", new Vector3(2.2f, 2.2f, 0f), "time", 1f));
+					this.mBossStatus = BossStatus.Over;
 				}
 				this.mVy += this.mWeight * fixedTime;
 				return;
 			}
-			if (this.mBossStatus == BuildingManager.BossStatus.Over)
+			if (this.mBossStatus == BossStatus.Over)
 			{
-				for (int num6 = 0; num6 < this.mBuilding.Count; num6++)
+				for (int i = 0; i < this.mBuilding.Count; i++)
 				{
-					this.mBuilding[num6].mY -= this.mVy * fixedTime;
-					this.mBuilding[num6].mGameObject.transform.position = new Vector3(320f, this.mBuilding[num6].mY, 90f);
+					this.mBuilding[i].mY -= this.mVy * fixedTime;
+					this.mBuilding[i].mGameObject.transform.position = new Vector3(320f, this.mBuilding[i].mY, 90f);
 				}
 				// The boss is removed once the bottom entry falls below y 5. BuildRemove clears it
 				// because Hit set every life to 0.
@@ -326,7 +318,7 @@ public class BuildingManager
 				{
 					this.mMain.mIngameManager.mBossDeadFlame.SetActive(false);
 					this.BuildRemove();
-					this.mBossStatus = BuildingManager.BossStatus.None;
+					this.mBossStatus = BossStatus.None;
 					this.mMain.mIngameManager.ReleaseBossTime();
 				}
 				this.mVy += this.mWeight * fixedTime;
@@ -337,20 +329,19 @@ public class BuildingManager
 			// the combo.
 			if (!this.onGround)
 			{
-				int num7 = 0;
-				while (num7 < this.mBuilding.Count)
+				for (int i = 0; i < this.mBuilding.Count; i++)
 				{
-					this.mBuilding[num7].mY -= this.mVy * fixedTime;
-					this.mBuilding[num7].mGameObject.transform.position = new Vector3(320f, this.mBuilding[num7].mY, -20f);
-					if (this.mBuilding[num7].mY < this.mMain.mPlayer.mCharacterStandPosY)
+					this.mBuilding[i].mY -= this.mVy * fixedTime;
+					this.mBuilding[i].mGameObject.transform.position = new Vector3(320f, this.mBuilding[i].mY, -20f);
+					if (this.mBuilding[i].mY < this.mMain.mPlayer.mCharacterStandPosY)
 					{
 						this.onGround = true;
 						this.mLastBuildingY = this.mMain.mPlayer.mCharacterStandPosY;
-						if (this.mBossStatus != BuildingManager.BossStatus.OverReady)
+						if (this.mBossStatus != BossStatus.OverReady)
 						{
 							this.mMain.Eff_Sound("BuildingCrash");
 							this.mMain.mPlayer.DecreaseLife();
-							if (this.mBossStatus == BuildingManager.BossStatus.None)
+							if (this.mBossStatus == BossStatus.None)
 							{
 								GameManager.mCombo = 0;
 							}
@@ -359,22 +350,21 @@ public class BuildingManager
 					}
 					// Truncates to whole units. The shadow width scales with the stack's height:
 					// 425 at mFallY, shrinking as the stack nears the ground.
-					this.mLastBuildingY = (float)((int)this.mBuilding[num7].mY);
+					this.mLastBuildingY = (int)this.mBuilding[i].mY;
 					this.mMain.mBuildShadow.localScale = new Vector3(this.mLastBuildingY / this.mFallY * 425f, 5f, 1f);
 					// In the tutorial, the second and fourth waves pause on the B and S steps once
 					// a floor comes within 70 units of the stand line.
-					if (this.mMain.mTutoManager.IsTutorialMode && this.mBuilding[num7].mY < this.mMain.mPlayer.mCharacterStandPosY + 70f && this.mWave == 2)
+					if (this.mMain.mTutoManager.IsTutorialMode && this.mBuilding[i].mY < this.mMain.mPlayer.mCharacterStandPosY + 70f && this.mWave == 2)
 					{
 						if (this.mMain.mTutoManager.mStep != TutorialManager.TutoStep.B)
 						{
 							this.mMain.mTutoManager.SetTuto(TutorialManager.TutoStep.B);
 						}
 					}
-					else if (this.mMain.mTutoManager.IsTutorialMode && this.mBuilding[num7].mY < this.mMain.mPlayer.mCharacterStandPosY + 70f && this.mWave == 4 && this.mMain.mTutoManager.mStep != TutorialManager.TutoStep.S)
+					else if (this.mMain.mTutoManager.IsTutorialMode && this.mBuilding[i].mY < this.mMain.mPlayer.mCharacterStandPosY + 70f && this.mWave == 4 && this.mMain.mTutoManager.mStep != TutorialManager.TutoStep.S)
 					{
 						this.mMain.mTutoManager.SetTuto(TutorialManager.TutoStep.S);
 					}
-					num7++;
 				}
 				if (this.mMain.mTutoManager.IsTutorialMode && this.mWave == 2)
 				{
@@ -383,14 +373,12 @@ public class BuildingManager
 			}
 			if (this.onGround)
 			{
-				int num8 = 0;
-				while (num8 < this.mBuilding.Count)
+				for (int i = 0; i < this.mBuilding.Count; i++)
 				{
 					// When grounded, the stack rests on the stand line. The top entry, at Count-1,
 					// is one floor height above it.
-					this.mBuilding[num8].mY = this.mMain.mPlayer.mCharacterStandPosY + (float)this.mBuilding.Count * this.GetFloorHeight() - (float)(num8 + 1) * this.GetFloorHeight();
-					this.mBuilding[num8].mGameObject.transform.position = new Vector3(320f, this.mBuilding[num8].mY, -5f);
-					num8++;
+					this.mBuilding[i].mY = this.mMain.mPlayer.mCharacterStandPosY + this.mBuilding.Count * this.GetFloorHeight() - (i + 1) * this.GetFloorHeight();
+					this.mBuilding[i].mGameObject.transform.position = new Vector3(320f, this.mBuilding[i].mY, -5f);
 				}
 			}
 			else
@@ -406,7 +394,7 @@ public class BuildingManager
 	/// </summary>
 	public void Hit(float diff, bool isspec)
 	{
-		if (this.mBossStatus == BuildingManager.BossStatus.OverReady)
+		if (this.mBossStatus == BossStatus.OverReady)
 		{
 			return;
 		}
@@ -414,14 +402,14 @@ public class BuildingManager
 		{
 			if (this.mBuilding[0].mBoss)
 			{
-				float num = 0f;
+				float damage = 0f;
 				// The boss is skipped once its floor reports dead, so repeated hits during the
 				// death sequence do nothing.
 				if (this.mBuilding[0].mFloor.IsDead)
 				{
 					return;
 				}
-				foreach (BuildingManager.Building current in this.mBuilding)
+				foreach (Building current in this.mBuilding)
 				{
 					current.mFloor.Hit();
 					current.mSprite.PlayAnim(0);
@@ -429,33 +417,21 @@ public class BuildingManager
 				this.Eff_Hit_Spec();
 				if (!isspec)
 				{
-					GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-					{
-						"Action/",
-						this.mMain.mGameDB.mNowAvatar.ChId,
-						"_Slash",
-						MTRandom.Range(0, 5)
-					}));
-					GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-					{
-						"Action/",
-						this.mMain.mGameDB.mNowAvatar.ChId,
-						"_SlashVoice",
-						MTRandom.Range(0, 8)
-					}));
+					GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_Slash" + MTRandom.Range(0, 5));
+					GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_SlashVoice" + MTRandom.Range(0, 8));
 				}
-				num = (float)this.mMain.mPlayer.GetDamage();
+				damage = this.mMain.mPlayer.GetDamage();
 				if (!isspec)
 				{
 					this.Hitting("_Spec");
 					this.Eff_Hit("tiny", this.mBuilding[this.mBuilding.Count - 1].mGameObject);
-					this.HitEffect("HitNumbers", num.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "NormalTxt");
-					this.mBuilding[this.mBuilding.Count - 1].mLife -= num;
+					this.HitEffect("HitNumbers", damage.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "NormalTxt");
+					this.mBuilding[this.mBuilding.Count - 1].mLife -= damage;
 				}
 				else
 				{
 					// A special attack deals the base damage plus a flat 300 to the boss.
-					this.mBuilding[this.mBuilding.Count - 1].mLife -= num + 300f;
+					this.mBuilding[this.mBuilding.Count - 1].mLife -= damage + 300f;
 				}
 				this.mMain.mIngameManager.mBossManager.DemageBoss();
 				if (this.mBuilding[this.mBuilding.Count - 1].mLife <= 0f)
@@ -479,16 +455,8 @@ public class BuildingManager
 					{
 						this.Reflect(0f);
 					}
-					this.mBossStatus = BuildingManager.BossStatus.OverReady;
-					iTween.ShakePosition(this.mMain.mBossPoint.gameObject, iTween.Hash(new object[]
-					{
-						"amount",
-						new Vector3(2.2f, 2.2f, 0f),
-						"delay",
-						0.2f,
-						"time",
-						0.4f
-					}));
+					this.mBossStatus = BossStatus.OverReady;
+					iTween.ShakePosition(this.mMain.mBossPoint.gameObject, iTween.Hash("amount", new Vector3(2.2f, 2.2f, 0f), "delay", 0.2f, "time", 0.4f));
 					this.mBossDelayTime = Time.time;
 					return;
 				}
@@ -504,51 +472,40 @@ public class BuildingManager
 				// floors run out or when it meets one that is already dead.
 				for (int j = 0; j < this.mMain.mPlayer.mPenetration; j++)
 				{
-					float num2 = 0f;
-					int num3 = j + 1;
-					float num4 = 1f;
+					float damage = 0f;
+					int depth = j + 1;
+					float penetrationRate = 1f;
 					if (j > 0)
 					{
-						num4 = this.mMain.mPlayer.GetPenerationRate();
+						penetrationRate = this.mMain.mPlayer.GetPenerationRate();
 					}
-					if (num3 > this.mBuilding.Count)
+					if (depth > this.mBuilding.Count)
 					{
 						break;
 					}
-					if (this.mBuilding[this.mBuilding.Count - num3].mFloor.IsDead)
+					if (this.mBuilding[this.mBuilding.Count - depth].mFloor.IsDead)
 					{
 						return;
 					}
-					this.mBuilding[this.mBuilding.Count - num3].mFloor.Hit();
-					this.mBuilding[this.mBuilding.Count - num3].mSprite.PlayAnim(0);
+					this.mBuilding[this.mBuilding.Count - depth].mFloor.Hit();
+					this.mBuilding[this.mBuilding.Count - depth].mSprite.PlayAnim(0);
 					// Critical damage is truncated to an int. A mega-slash also needs diff <= 3
 					// and either an airborne hero or a special attack.
 					if (diff < this.mMain.mPlayer.GetCriticalDistance())
 					{
 						GlobalManager.instance.mGameDB.mCritical++;
-						num2 = (float)((int)((float)this.mMain.mPlayer.GetDamage() * this.mMain.mPlayer.GetCriticalRate()));
+						damage = (int)(this.mMain.mPlayer.GetDamage() * this.mMain.mPlayer.GetCriticalRate());
 						if (diff <= 3f && (this.mMain.mPlayer.mAir || isspec))
 						{
 							this.mMain.mPlayer.mComboStatus = Player.ComboStatus.MegaSlash;
 							if (!isspec)
 							{
-								GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-								{
-									"Action/",
-									this.mMain.mGameDB.mNowAvatar.ChId,
-									"_MegaSlash0"
-								}));
-								GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-								{
-									"Action/",
-									this.mMain.mGameDB.mNowAvatar.ChId,
-									"_MegaSlashVoice",
-									MTRandom.Range(0, 2)
-								}));
+								GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_MegaSlash0");
+								GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_MegaSlashVoice" + MTRandom.Range(0, 2));
 								this.Eff_Hit_Spec();
 								this.mMain.mIngameManager.mTimeZone.SetAddTime(2, 50, true);
 								this.HitEffect("HitText", "MegaSlash!!", this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "MegaSlash");
-								this.HitEffect("HitNumbers", num2.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "MegaSlashTxt");
+								this.HitEffect("HitNumbers", damage.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "MegaSlashTxt");
 							}
 						}
 						else
@@ -556,48 +513,36 @@ public class BuildingManager
 							this.mMain.mPlayer.mComboStatus = Player.ComboStatus.Slash;
 							if (!isspec)
 							{
-								GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-								{
-									"Action/",
-									this.mMain.mGameDB.mNowAvatar.ChId,
-									"_Slash",
-									MTRandom.Range(0, 5)
-								}));
+								GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_Slash" + MTRandom.Range(0, 5));
 								this.Hitting("_Spec");
 								this.HitEffect("HitText", "Critical!", this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "Critical");
-								this.HitEffect("HitNumbers", num2.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "CriticalTxt");
+								this.HitEffect("HitNumbers", damage.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "CriticalTxt");
 							}
 						}
 					}
 					else
 					{
 						this.mMain.mPlayer.mComboStatus = Player.ComboStatus.Default;
-						num2 = (float)this.mMain.mPlayer.GetDamage();
+						damage = this.mMain.mPlayer.GetDamage();
 						if (!isspec)
 						{
-							this.HitEffect("HitNumbers", num2.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "NormalTxt");
+							this.HitEffect("HitNumbers", damage.ToString(), this.mBuilding.Count - 1, false, this.mBuilding[this.mBuilding.Count - 1].mGameObject.transform.localPosition, "NormalTxt");
 							this.Hitting(string.Empty);
 						}
 					}
 					if (!isspec)
 					{
 						this.Eff_Circle();
-						this.Eff_Hit("tiny", this.mBuilding[this.mBuilding.Count - num3].mGameObject);
+						this.Eff_Hit("tiny", this.mBuilding[this.mBuilding.Count - depth].mGameObject);
 						GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_Ting");
-						GlobalManager.instance.Eff_Sound(string.Concat(new object[]
-						{
-							"Action/",
-							this.mMain.mGameDB.mNowAvatar.ChId,
-							"_SlashVoice",
-							MTRandom.Range(0, 8)
-						}));
-						this.mBuilding[this.mBuilding.Count - num3].mLife -= num2;
+						GlobalManager.instance.Eff_Sound("Action/" + this.mMain.mGameDB.mNowAvatar.ChId + "_SlashVoice" + MTRandom.Range(0, 8));
+						this.mBuilding[this.mBuilding.Count - depth].mLife -= damage;
 					}
 					else
 					{
-						this.mBuilding[this.mBuilding.Count - num3].mLife -= num2 + 300f;
+						this.mBuilding[this.mBuilding.Count - depth].mLife -= damage + 300f;
 					}
-					this.mBuilding[this.mBuilding.Count - num3].mFloor.MakeCrack();
+					this.mBuilding[this.mBuilding.Count - depth].mFloor.MakeCrack();
 				}
 			}
 			// Destroyed floors are removed before the empty check, so clearing the last floor
@@ -647,11 +592,11 @@ public class BuildingManager
 		GameObject gameObject = this.mMain.Eff_Prefab("Effect/Eff_seq_Hitting" + name, this.mMain.mEffectPoint.transform, true, "Effect/Eff_seq_Hitting" + name);
 		if (this.mMain.mCharacterControl.mStatus == CharacterControl.Status.L_Slash || this.mMain.mCharacterControl.mStatus == CharacterControl.Status.L_JumpSlash)
 		{
-			gameObject.transform.localPosition = new Vector3((float)(-17 + MTRandom.Range(-2, 2)), 43f + MTRandom.Range(-1f, 2f), -7f);
+			gameObject.transform.localPosition = new Vector3(-17 + MTRandom.Range(-2, 2), 43f + MTRandom.Range(-1f, 2f), -7f);
 		}
 		else
 		{
-			gameObject.transform.localPosition = new Vector3((float)(17 + MTRandom.Range(-2, 2)), 43f + MTRandom.Range(-1f, 2f), -7f);
+			gameObject.transform.localPosition = new Vector3(17 + MTRandom.Range(-2, 2), 43f + MTRandom.Range(-1f, 2f), -7f);
 		}
 		gameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
 	}
@@ -669,9 +614,9 @@ public class BuildingManager
 	private void Eff_Circle()
 	{
 		GameObject gameObject = this.mMain.Eff_Prefab("Effect/Eff_seq_SlashCircle", this.mMain.mCharacterControl.mSpriteSpot.transform, true, "Effect/Eff_seq_SlashCircle");
-		gameObject.transform.localPosition = new Vector3(-2f, (float)MTRandom.Range(19, 23), -5f);
-		float num = MTRandom.Range(0.59f, 1.2f);
-		gameObject.transform.localScale = new Vector3(-num, num, 1f);
+		gameObject.transform.localPosition = new Vector3(-2f, MTRandom.Range(19, 23), -5f);
+		float scale = MTRandom.Range(0.59f, 1.2f);
+		gameObject.transform.localScale = new Vector3(-scale, scale, 1f);
 	}
 
 	/// <summary>
@@ -681,15 +626,12 @@ public class BuildingManager
 	private void Eff_Hit(string name, GameObject point)
 	{
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mHit.GetEnumerator())
+		foreach (GameObject effect in this.mHit)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -700,9 +642,9 @@ public class BuildingManager
 		gameObject.SetActive(true);
 		gameObject.GetComponent<PackedSprite>().PlayAnim(0);
 		gameObject.transform.parent = this.mMain.mCharacterControl.transform;
-		gameObject.transform.localPosition = new Vector3((float)(((int)this.mMain.mPos - 1) * 25), this.mMain.mPlayer.mCharacterHeadToEndY + 2f, -5f);
-		float num = MTRandom.Range(1f, 2f);
-		gameObject.transform.localScale = new Vector3(num, num, 1f);
+		gameObject.transform.localPosition = new Vector3(((int)this.mMain.mPos - 1) * 25, this.mMain.mPlayer.mCharacterHeadToEndY + 2f, -5f);
+		float scale = MTRandom.Range(1f, 2f);
+		gameObject.transform.localScale = new Vector3(scale, scale, 1f);
 	}
 
 	private void Eff_Hit_small(GameObject point)
@@ -712,15 +654,12 @@ public class BuildingManager
 			return;
 		}
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mHit_Small.GetEnumerator())
+		foreach (GameObject effect in this.mHit_Small)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -731,23 +670,20 @@ public class BuildingManager
 		gameObject.SetActive(true);
 		gameObject.GetComponent<PackedSprite>().PlayAnim(0);
 		gameObject.transform.parent = this.mMain.mCharacterControl.transform;
-		gameObject.transform.localPosition = new Vector3((float)MTRandom.Range(-1, 1), this.mMain.mPlayer.mCharacterHeadToEndY + 2f, -5f);
-		float num = MTRandom.Range(1.5f, 2.5f);
-		gameObject.transform.localScale = new Vector3(num, num, 1f);
+		gameObject.transform.localPosition = new Vector3(MTRandom.Range(-1, 1), this.mMain.mPlayer.mCharacterHeadToEndY + 2f, -5f);
+		float scale = MTRandom.Range(1.5f, 2.5f);
+		gameObject.transform.localScale = new Vector3(scale, scale, 1f);
 	}
 
 	private void Eff_Hit_Circle(GameObject point)
 	{
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mHitCircle.GetEnumerator())
+		foreach (GameObject effect in this.mHitCircle)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -759,8 +695,8 @@ public class BuildingManager
 		gameObject.GetComponent<PackedSprite>().PlayAnim(0);
 		gameObject.transform.parent = this.mMain.mCharacterControl.transform;
 		gameObject.transform.localPosition = new Vector3(0f, 34f, -20f);
-		float num = MTRandom.Range(0.5f, 1.2f);
-		gameObject.transform.localScale = new Vector3(num, num, 1f);
+		float scale = MTRandom.Range(0.5f, 1.2f);
+		gameObject.transform.localScale = new Vector3(scale, scale, 1f);
 	}
 
 	private void Eff_Hit_Spec()
@@ -770,15 +706,12 @@ public class BuildingManager
 			return;
 		}
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mHitSpec.GetEnumerator())
+		foreach (GameObject effect in this.mHitSpec)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -789,7 +722,7 @@ public class BuildingManager
 		gameObject.SetActive(true);
 		gameObject.GetComponent<PackedSprite>().PlayAnim(0);
 		gameObject.transform.parent = this.mMain.mCharacterControl.mSpriteSpot.transform;
-		gameObject.transform.localPosition = new Vector3((float)(20 + MTRandom.Range(-3, 3)), 38f + MTRandom.Range(-3f, 3f), -5f);
+		gameObject.transform.localPosition = new Vector3(20 + MTRandom.Range(-3, 3), 38f + MTRandom.Range(-3f, 3f), -5f);
 	}
 
 	/// <summary>
@@ -805,40 +738,37 @@ public class BuildingManager
 				GlobalManager.instance.mGameDB.mDestroyFloor++;
 				this.mBuilding[i].mFloor.Dead(this.mMain.mPlayer.mAttackStatus);
 				this.mDestroyFloorCount++;
-				int num = MTRandom.Range(0, 3);
+				int explosion = MTRandom.Range(0, 3);
 				this.mMain.mIngameManager.Gem(this.mBuilding[i].mGameObject.transform);
-				this.mMain.Eff_Sound("Explosion" + num);
+				this.mMain.Eff_Sound("Explosion" + explosion);
 				// Range(0, 1) with int bounds always gives 0.
 				this.Eff_Destroy(MTRandom.Range(0, 1).ToString(), this.mBuilding[i].mGameObject.transform.localPosition);
 				this.Eff_StoneDebris_Big(this.mBuilding[i].mGameObject.transform.localPosition);
 				this.Eff_ExplosionDebris_Big(this.mBuilding[i].mGameObject.transform.localPosition);
-				if (this.mBossStatus == BuildingManager.BossStatus.None)
+				if (this.mBossStatus == BossStatus.None)
 				{
 					GameManager.mCombo++;
 					this.mMain.mSlashLineAnim.StartAnim(GameManager.mCombo);
 				}
 				this.mMain.mIngameManager.mMyGage.SetScore();
-				if (this.mBossStatus != BuildingManager.BossStatus.Fight)
+				if (this.mBossStatus != BossStatus.Fight)
 				{
 					this.mMain.mIngameManager.mFriendGage.SetDamage();
 				}
 			}
 		}
-		this.mBuilding.RemoveAll((BuildingManager.Building building) => building.mLife <= 0f);
+		this.mBuilding.RemoveAll(building => building.mLife <= 0f);
 	}
 
 	public void Eff_StoneDebris_Big(Vector3 pos)
 	{
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mStoneDebris.GetEnumerator())
+		foreach (GameObject effect in this.mStoneDebris)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -849,21 +779,18 @@ public class BuildingManager
 		gameObject.SetActive(true);
 		gameObject.GetComponent<DeactiveThisTimed>().Reset();
 		gameObject.transform.parent = this.mMain.mBossPoint.transform;
-		gameObject.transform.localPosition = new Vector3(pos.x + (float)MTRandom.Range(-5, 5), pos.y + 10f, -30f);
+		gameObject.transform.localPosition = new Vector3(pos.x + MTRandom.Range(-5, 5), pos.y + 10f, -30f);
 	}
 
 	public void Eff_ExplosionDebris_Big(Vector3 pos)
 	{
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mExplosionDebris.GetEnumerator())
+		foreach (GameObject effect in this.mExplosionDebris)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -874,21 +801,18 @@ public class BuildingManager
 		gameObject.SetActive(true);
 		gameObject.GetComponent<DeactiveThisTimed>().Reset();
 		gameObject.transform.parent = this.mMain.mBossPoint.transform;
-		gameObject.transform.localPosition = new Vector3(pos.x + (float)MTRandom.Range(-5, 5), pos.y + 10f, -30f);
+		gameObject.transform.localPosition = new Vector3(pos.x + MTRandom.Range(-5, 5), pos.y + 10f, -30f);
 	}
 
 	public void Eff_Destroy(string name, Vector3 pos)
 	{
 		GameObject gameObject = null;
-		using (List<GameObject>.Enumerator enumerator = this.mDestroy.GetEnumerator())
+		foreach (GameObject effect in this.mDestroy)
 		{
-			while (enumerator.MoveNext())
+			if (!effect.activeSelf)
 			{
-				if (!enumerator.Current.activeSelf)
-				{
-					gameObject = enumerator.Current;
-					break;
-				}
+				gameObject = effect;
+				break;
 			}
 		}
 		if (gameObject == null)
@@ -899,10 +823,9 @@ public class BuildingManager
 		this.SetVisible(gameObject, true);
 		gameObject.GetComponent<DeactiveThisTimed>().Reset();
 		gameObject.transform.parent = this.mMain.mBossPoint.transform;
-		float num = 1f;
 		gameObject.transform.localPosition = new Vector3(pos.x, pos.y + 15f, -24f);
-		num = MTRandom.Range(1.5f, 1.65f);
-		gameObject.transform.localScale = new Vector3(num, num, 1f);
+		float scale = MTRandom.Range(1.5f, 1.65f);
+		gameObject.transform.localScale = new Vector3(scale, scale, 1f);
 	}
 
 	private void setPoint(float point, int idx, Vector3 pos)
@@ -912,58 +835,58 @@ public class BuildingManager
 	private void HitEffect(string prefab, string txt, int idx, bool isbonus, Vector3 pos, string type)
 	{
 		GameObject gameObject = this.loadEffectPrefab(prefab);
-		HitControl componentInChildren = gameObject.GetComponentInChildren<HitControl>();
-		Color white = Color.white;
+		HitControl hitControl = gameObject.GetComponentInChildren<HitControl>();
+		Color color = Color.white;
 		// Critical and mega-slash texts are scaled up and tinted. Other texts are tinted only
 		// while the damage-up bonus is on.
 		if (type == "Critical" || type == "CriticalTxt" || type == "MegaSlashTxt" || type == "MegaSlash")
 		{
 			if (type == "MegaSlash" || type == "MegaSlashTxt")
 			{
-				white = new Color32(byte.MaxValue, 219, 0, byte.MaxValue);
+				color = new Color32(255, 219, 0, 255);
 				gameObject.transform.localScale = new Vector3(2f, 2f, 1f);
 			}
 			else
 			{
-				white = new Color32(byte.MaxValue, 0, 0, byte.MaxValue);
+				color = new Color32(255, 0, 0, 255);
 				gameObject.transform.localScale = new Vector3(1.8f, 1.8f, 1f);
 			}
 		}
 		else if (GameManager.IsDamageUp)
 		{
-			white = new Color32(byte.MaxValue, 230, 0, byte.MaxValue);
+			color = new Color32(255, 230, 0, 255);
 			gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
 		}
 		else if (txt == "NormalTxt")
 		{
-			white = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+			color = new Color32(255, 255, 255, 255);
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
-		componentInChildren.SetHitText(txt);
-		componentInChildren.SetHitColor(white);
+		hitControl.SetHitText(txt);
+		hitControl.SetHitColor(color);
 		gameObject.transform.parent = this.mMain.mBossPoint;
 		float x = UnityEngine.Random.Range(-7f, 7f);
-		float num = 0f;
+		float rise = 0f;
 		// Texts never spawn below y 60, so low floors do not hide them under the ground.
-		float num2 = (pos.y >= 60f) ? pos.y : 60f;
-		int num3 = 0;
+		float y = (pos.y >= 60f) ? pos.y : 60f;
+		int z = 0;
 		if (type == "CriticalTxt" || type == "MegaSlashTxt")
 		{
-			num3 = -10;
-			num = UnityEngine.Random.Range(5f, 8f);
+			z = -10;
+			rise = UnityEngine.Random.Range(5f, 8f);
 		}
 		else
 		{
-			num3 = 0;
-			num = UnityEngine.Random.Range(0f, 5f);
+			z = 0;
+			rise = UnityEngine.Random.Range(0f, 5f);
 		}
 		if (x < 0f)
 		{
-			gameObject.transform.localPosition = new Vector3(pos.x + x - 2f, num2 + num, -50f + (float)num3);
+			gameObject.transform.localPosition = new Vector3(pos.x + x - 2f, y + rise, -50f + z);
 		}
 		else
 		{
-			gameObject.transform.localPosition = new Vector3(pos.x + x + 2f, num2 + num, -50f + (float)num3);
+			gameObject.transform.localPosition = new Vector3(pos.x + x + 2f, y + rise, -50f + z);
 		}
 	}
 
@@ -974,7 +897,7 @@ public class BuildingManager
 	{
 		for (int i = 0; i < this.mBuilding.Count; i++)
 		{
-			this.mBuilding[i].mY = this.mMain.mPlayer.GetGuardHeight() + this.mMain.mPlayer.mCharacterStandPosY + (float)this.mBuilding.Count * this.GetFloorHeight() - (float)(i + 1) * this.GetFloorHeight();
+			this.mBuilding[i].mY = this.mMain.mPlayer.GetGuardHeight() + this.mMain.mPlayer.mCharacterStandPosY + this.mBuilding.Count * this.GetFloorHeight() - (i + 1) * this.GetFloorHeight();
 			this.mBuilding[i].mGameObject.transform.position = new Vector3(320f, this.mBuilding[i].mY, -20f);
 		}
 	}
@@ -989,7 +912,7 @@ public class BuildingManager
 		this.onGround = false;
 		if (this.mBuilding.Count >= 1 && this.mBuilding[0].mBoss)
 		{
-			if (this.mBossStatus == BuildingManager.BossStatus.OverReady)
+			if (this.mBossStatus == BossStatus.OverReady)
 			{
 				this.mVy = -0.3f + ratio;
 			}
@@ -1000,20 +923,20 @@ public class BuildingManager
 		}
 		else
 		{
-			if (!this.mMain.mPlayer.mAir && this.mBossStatus == BuildingManager.BossStatus.None)
+			if (!this.mMain.mPlayer.mAir && this.mBossStatus == BossStatus.None)
 			{
 				GameManager.mCombo = 0;
 			}
-			float num;
+			float bounce;
 			if (this.mMain.mPlayer.mY <= this.mMain.mPlayer.mCharacterStandPosY + this.mMain.mPlayer.GetHeadHitHeight())
 			{
-				num = 0.5f + (float)(this.mWave / 4) * 0.015f;
+				bounce = 0.5f + (this.mWave / 4) * 0.015f;
 			}
 			else
 			{
-				num = 0.5f + (float)(this.mWave / 4) * 0.009f;
+				bounce = 0.5f + (this.mWave / 4) * 0.009f;
 			}
-			this.mVy = -num + ratio;
+			this.mVy = -bounce + ratio;
 		}
 	}
 
@@ -1024,7 +947,7 @@ public class BuildingManager
 	{
 		if (this.mBuilding[0].mBoss)
 		{
-			if (this.mBossStatus == BuildingManager.BossStatus.OverReady)
+			if (this.mBossStatus == BossStatus.OverReady)
 			{
 				this.mVy = -0.2f;
 			}
@@ -1035,8 +958,8 @@ public class BuildingManager
 		}
 		else
 		{
-			float num = 0.1f + (float)(this.mWave / 4) * 0.001f;
-			this.mVy = -num;
+			float bounce = 0.1f + (this.mWave / 4) * 0.001f;
+			this.mVy = -bounce;
 		}
 	}
 
