@@ -17,8 +17,8 @@ public class CollisionManager : MonoBehaviour {
     {
         if (other.name == "Gem") {
 			mMain.Eff_Sound("Gem");
-			GameObject Eff0 = mMain.Eff_Prefab("Effect/Eff_img_GetGem",mMain.mGemPoint, true, "Effect/Eff_img_GetGem");
-			Eff0.transform.localPosition = other.transform.localPosition + new Vector3(0,0,-10);
+			GameObject effect = mMain.Eff_Prefab("Effect/Eff_img_GetGem",mMain.mGemPoint, true, "Effect/Eff_img_GetGem");
+			effect.transform.localPosition = other.transform.localPosition + new Vector3(0,0,-10);
 			GemControl pGem = other.gameObject.GetComponent<GemControl>();
 			if(GlobalManager.instance.mShopDB.GoldUp == true)
 			{
@@ -116,8 +116,8 @@ public class CollisionManager : MonoBehaviour {
 				else{
 					// Unguarded contact destroys the robot at once, costs 10 life and pushes the
 					// player down by taking 5.5 from mVy.
-					GameObject Eff16 = mMain.Eff_Prefab("Effect/Eff_Destory_light",mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
-					Eff16.transform.localPosition = other.transform.localPosition + new Vector3(0,-18,0);
+					GameObject effect = mMain.Eff_Prefab("Effect/Eff_Destory_light",mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
+					effect.transform.localPosition = other.transform.localPosition + new Vector3(0,-18,0);
 					mMain.Eff_Sound("Explosion1");
 					other.gameObject.SetActive(false);
 
@@ -148,8 +148,8 @@ public class CollisionManager : MonoBehaviour {
 			}
 			else{
 
-				GameObject Eff15 = mMain.Eff_Prefab("Effect/Eff_Destory_light",mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
-				Eff15.transform.localPosition = other.transform.localPosition + new Vector3(0,0,0);
+				GameObject effect = mMain.Eff_Prefab("Effect/Eff_Destory_light",mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
+				effect.transform.localPosition = other.transform.localPosition + new Vector3(0,0,0);
 				mMain.Eff_Sound("Explosion1");
 				other.gameObject.SetActive(false);
 				
@@ -163,10 +163,10 @@ public class CollisionManager : MonoBehaviour {
         // Boss weapons always burst into debris on contact; the guard only decides whether the
         // player takes damage and the shock overlay.
         if (other.name == "Boss/Weapon_Boss1" || other.name == "Boss/Weapon_Boss2" || other.name == "Boss/Weapon_Boss3") {
-            GameObject Effx = mMain.Eff_Prefab("Effect/Eff_ptr_ExplosionDebris_Small",
+            GameObject effect = mMain.Eff_Prefab("Effect/Eff_ptr_ExplosionDebris_Small",
                 mMain.mEnemyPoint, true, "Effect/Eff_ptr_ExplosionDebris_Small");
-            Effx.transform.position = other.transform.position;
-			Effx.transform.localRotation = Quaternion.Euler(new Vector3(0,-180,-180));
+            effect.transform.position = other.transform.position;
+			effect.transform.localRotation = Quaternion.Euler(new Vector3(0,-180,-180));
             
             if (mMain.mPlayer.mGuard == true)
             {
@@ -209,8 +209,8 @@ public class CollisionManager : MonoBehaviour {
 
     void explosionRobot(GameObject obj)
     {
-        GameObject Eff15 = mMain.Eff_Prefab("Effect/Eff_Destory_light", mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
-        Eff15.transform.localPosition = obj.transform.localPosition + new Vector3(0,-18,0);
+        GameObject effect = mMain.Eff_Prefab("Effect/Eff_Destory_light", mMain.mEnemyPoint, true, "Effect/Eff_Destory_light");
+        effect.transform.localPosition = obj.transform.localPosition + new Vector3(0,-18,0);
         mMain.Eff_Sound("Explosion1");
         obj.SetActive(false);
         

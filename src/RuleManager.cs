@@ -233,9 +233,9 @@ public class RuleManager : MonoBehaviour {
 	}
 
 	int getRandomPos(List<int> list){
-		int num = MTRandom.Range(0,list.Count);
+		int index = MTRandom.Range(0,list.Count);
 
-		return list[num];
+		return list[index];
 	}
 
 	IEnumerator stopAlert(){
@@ -250,7 +250,7 @@ public class RuleManager : MonoBehaviour {
 	}
 
 	GameObject Drill(int xpos,int addTerm){
-		GameObject obj = (GameObject)mMain.Eff_Prefab("Robot/Robot_img_Drill",mMain.mEnemyPoint,false,"Drill");
+		GameObject obj = mMain.Eff_Prefab("Robot/Robot_img_Drill",mMain.mEnemyPoint,false,"Drill");
 		obj.transform.localPosition = new Vector3(xpos,360 + addTerm,-25);
 		obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		obj.name="Drill";
@@ -267,7 +267,7 @@ public class RuleManager : MonoBehaviour {
 	}
 
 	GameObject ZigZagDrill(int xpos){
-		GameObject obj = (GameObject)mMain.Eff_Prefab("Robot/Robot_img_Drill_ZigZag",mMain.mEnemyPoint,false,"ZigZagDrill");
+		GameObject obj = mMain.Eff_Prefab("Robot/Robot_img_Drill_ZigZag",mMain.mEnemyPoint,false,"ZigZagDrill");
 		// The vertical jitter applies only from level 4 on.
 		int rand = MTRandom.Range(-5,20);
 		if(GameManager.mGameLevel<4){
@@ -298,7 +298,7 @@ public class RuleManager : MonoBehaviour {
 	}
 
 	GameObject Bomb(int xpos,int addTerm){
-		GameObject obj = (GameObject)mMain.Eff_Prefab("Robot/Robot_img_Bomb",mMain.mEnemyPoint,false,"Bomb");
+		GameObject obj = mMain.Eff_Prefab("Robot/Robot_img_Bomb",mMain.mEnemyPoint,false,"Bomb");
 		obj.transform.localPosition = new Vector3(xpos,360 + addTerm,-25);
 		obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		obj.name="Bomb";

@@ -58,9 +58,9 @@ public class TutoPop : MonoBehaviour {
 	/// Affects obj and its direct children only, not deeper descendants.
 	/// </summary>
 	void visibleControl(GameObject obj,bool type){
-		int num =obj.transform.childCount;
+		int childCount =obj.transform.childCount;
 		obj.SetActive(type);
-		for(int i=0;i<num;i++){
+		for(int i=0;i<childCount;i++){
 			obj.transform.GetChild(i).gameObject.SetActive(type);
 		}
 	}
