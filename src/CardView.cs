@@ -102,21 +102,21 @@ public class CardView : MonoBehaviour
 
 
         yield return new WaitForSeconds(0.2f);
-        float corouine=0;
+        float delay=0;
 
         int length=cardCount[mPackIdx];
         if(length==5)
         {
-           corouine=0.2f; 
+           delay=0.2f; 
         }
         else if(length==10)
         {
-           corouine=0.15f; 
+           delay=0.15f; 
         }
         else if(length==30)
         {
             length=15;
-            corouine=0.1f; 
+            delay=0.1f; 
         }
 
         int i = 0;
@@ -128,7 +128,7 @@ public class CardView : MonoBehaviour
             mCardDraw.Play("CardDraw");
            GlobalManager.instance.Eff_Sound("CardDraw"); 
          
-            yield return new WaitForSeconds(corouine);
+            yield return new WaitForSeconds(delay);
 
             mCardDraw.Stop("CardDraw");
 

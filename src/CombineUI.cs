@@ -278,8 +278,8 @@ public class CombineUI : MonoBehaviour
 	/// </summary>
 	public void CloseCombine()
 	{
-		int ssel = mSelectCardList.Count;
-		for(int i=0; i < ssel; i++)
+		int count = mSelectCardList.Count;
+		for(int i=0; i < count; i++)
 		{
 			mCards[i].gameObject.SetActive(false);
 			mXBtn[i].gameObject.SetActive(false);

@@ -82,7 +82,6 @@ public class LobbyManager : MonoBehaviour
 	{
 		// The first avatar flagged Default becomes the current avatar; if none is flagged, the
 		// card display is left as it is.
-		int adc = GlobalManager.instance.mGameDB.mAvatars.Count;
 		foreach(var avatar in GlobalManager.instance.mGameDB.mAvatars)
 		{
 			if(avatar.Value.Default)
