@@ -10,17 +10,17 @@ public class BossGage : MonoBehaviour {
 	public void SetBoss()
 	{
 		mBossSpot.gameObject.SetActive(true);
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
 		// Bosses cycle with level: with 3 bosses, level 4 gives index 0 again; mTotalBoss must not
 		// be zero.
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
+		int bossType = (GameManager.mGameLevel-1)%total;
 		
 		int i = 0;
 		foreach(GameObject pObj in mBoss)
 		{
 			pObj.SetActive(false);
 
-			if(mLvBoss == i)
+			if(bossType == i)
 			{
 				pObj.SetActive(true);
 			}
@@ -29,8 +29,8 @@ public class BossGage : MonoBehaviour {
 		}
 
 		// mBoss needs at least mTotalBoss entries, or this throws.
-		mBoss[mLvBoss].SetActive(true);
+		mBoss[bossType].SetActive(true);
 
-		mName.text = mMain.mIngameManager.mBossList[mLvBoss];
+		mName.text = mMain.mIngameManager.mBossList[bossType];
 	}
 }

@@ -11,16 +11,16 @@ public class BossGageControl : MonoBehaviour {
 
 	public void SetBoss()
 	{
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
 		// Same level-to-boss cycle as BossManager, so the portrait, name and stars always match.
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
+		int bossType = (GameManager.mGameLevel-1)%total;
 		
 		int i = 0;
 		foreach(GameObject pObj in mBoss)
 		{
 			pObj.SetActive(false);
 			
-			if(mLvBoss == i)
+			if(bossType == i)
 			{
 				pObj.SetActive(true);
 			}
@@ -28,10 +28,10 @@ public class BossGageControl : MonoBehaviour {
 			i ++;
 		}
 		
-		mBoss[mLvBoss].SetActive(true);
+		mBoss[bossType].SetActive(true);
 
-		mBossName.text = mMain.mIngameManager.mBossList[mLvBoss];
-		setStar(mLvBoss);
+		mBossName.text = mMain.mIngameManager.mBossList[bossType];
+		setStar(bossType);
 	}
 
     public void SetCharacter()

@@ -13,9 +13,9 @@ public class BossManager : MonoBehaviour {
 		mBossGageSp.fillAmount = 1;
 		mBossGageObj.SetActive(true);
 
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
 		// Unused here; the boss index is recomputed where it is needed.
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
+		int bossType = (GameManager.mGameLevel-1)%total;
 
 		// Thresholds are checked in rising order and the last match wins: level 1 Easy, 2 to 5
 		// Normal, 6 to 8 Hard, 9 to 11 Expert, 12 and up Dead.
@@ -36,10 +36,10 @@ public class BossManager : MonoBehaviour {
 	public GameObject GetBoss(int idx)
 	{
 		GameObject pObj = null;
-		int Total = mTotalBoss;
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
+		int total = mTotalBoss;
+		int bossType = (GameManager.mGameLevel-1)%total;
 		// Prefab names are one-based, so boss index 0 loads "Boss/Boss1_100".
-		return loadPrefab("Boss/Boss"+(mLvBoss+1) +"_100");
+		return loadPrefab("Boss/Boss"+(bossType+1) +"_100");
 	}
 
 	public int GetLife()
@@ -141,7 +141,7 @@ public class BossManager : MonoBehaviour {
 	GameObject loadPrefab(string url)
 	{
 		GameObject pObj = Resources.Load("Prefab/"+url) as GameObject;
-		GameObject mActor = Instantiate(pObj) as GameObject;
-		return mActor;
+		GameObject actor = Instantiate(pObj) as GameObject;
+		return actor;
 	}
 }

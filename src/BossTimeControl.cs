@@ -19,10 +19,10 @@ public class BossTimeControl : MonoBehaviour {
 			pObj.SetActive(false);
 		}
 		
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		int bossType = (GameManager.mGameLevel-1)%total;
 		// mBoss must hold one entry per boss index.
-		mBoss[mLvBoss].SetActive(true);
+		mBoss[bossType].SetActive(true);
 	}
 
 	void bossAnimStart()
@@ -30,11 +30,11 @@ public class BossTimeControl : MonoBehaviour {
 		mCircle.SetActive(true);
 		mCircleAnim.Play("Boss_Circle");
 
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
-		int mLvBoss = (GameManager.mGameLevel-1)%Total;
-		mBoss[mLvBoss].SetActive(true);
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		int bossType = (GameManager.mGameLevel-1)%total;
+		mBoss[bossType].SetActive(true);
 
-		mBossName.text = mMain.mIngameManager.mBossList[mLvBoss];
+		mBossName.text = mMain.mIngameManager.mBossList[bossType];
 
 		mBossAnim.Play("Boss_Face");
 

@@ -29,11 +29,11 @@ public class BossWeapon : MonoBehaviour {
 			yield break;
 		}
 
-		int Total = mMain.mIngameManager.mBossManager.mTotalBoss;
-		Debug.Log ("bossTotal : " + Total);
-		int mLvBoss = (GameManager.mGameLevel-1) % Total;       // 보스종류
-		Debug.Log ("level : " + mLvBoss);
-		int mIntensity = (GameManager.mGameLevel-1);            // 레벨별 계산
+		int total = mMain.mIngameManager.mBossManager.mTotalBoss;
+		Debug.Log ("bossTotal : " + total);
+		int bossType = (GameManager.mGameLevel-1) % total;       // 보스종류
+		Debug.Log ("level : " + bossType);
+		int intensity = (GameManager.mGameLevel-1);            // 레벨별 계산
 
 		while(true)
 		{
@@ -45,16 +45,16 @@ public class BossWeapon : MonoBehaviour {
 			{
 				mTimer = 0;
 
-				int weaponCnt = mBossWeaponInfo[mLvBoss];
+				int weaponCnt = mBossWeaponInfo[bossType];
                 // Caps intensity at weaponCnt - 1, so no volley fires more weapons than the boss
                 // has.
-                mIntensity = mIntensity >= weaponCnt ? weaponCnt - 1 : mIntensity;
+                intensity = intensity >= weaponCnt ? weaponCnt - 1 : intensity;
                 int count = 0;
 
-				Debug.Log ("intensity : " + mIntensity);
+				Debug.Log ("intensity : " + intensity);
 				// mWeaponPoint needs at least as many entries as the intensity reaches; at level 1
 				// intensity is 0 and no weapons fire.
-				for(int i=0; i<mIntensity; i++)
+				for(int i=0; i<intensity; i++)
 				{
 					mNowWeaponPoint = mMain.mBuildingManager.mBuilding[0].mFloor.mWeaponPoint[i].gameObject;
 				
@@ -62,7 +62,7 @@ public class BossWeapon : MonoBehaviour {
 					// Each weapon point shows for 2 seconds before firing, and the 1 second timers
 					// pause during these waits.
 					yield return new WaitForSeconds(2f);
-					shoot(i, mLvBoss);
+					shoot(i, bossType);
 					mNowWeaponPoint.SetActive(false);
 				}
 			}
@@ -103,11 +103,11 @@ public class BossWeapon : MonoBehaviour {
 
 	void shoot(int idx, int type)
 	{
-		Transform tObjTs = mMain.mBuildingManager.mBuilding[0].mFloor.mWeaponPoint[idx];
+		Transform weaponPoint = mMain.mBuildingManager.mBuilding[0].mFloor.mWeaponPoint[idx];
 		
 		// Weapon prefab names are one-based by boss type.
 		GameObject pObj = mMain.Eff_Prefab("Boss/Weapon_Boss"+(type+1), mMain.mBossPoint.transform, false,"Boss/Weapon_Boss"+(type+1));
-		pObj.transform.position = tObjTs.position;
+		pObj.transform.position = weaponPoint.position;
 		
 		Vector3 point = mMain.mCharacterControl.mSpriteSpot.position;
 		Vector3 toTarget = point - pObj.transform.position;

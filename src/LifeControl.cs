@@ -8,8 +8,8 @@ public class LifeControl : MonoBehaviour {
 	
 	public void SetLife(int lifesum) {
 		// Loops up to the player's total life, so mLife must have at least that many entries.
-		float tlife = mMain.mPlayer.mTotalLife;
-		for(int i=0; i<tlife; i++) {
+		float totalLife = mMain.mPlayer.mTotalLife;
+		for(int i=0; i<totalLife; i++) {
 			if(i < lifesum) {
 				mLife[i].SetLife(true);
 			} else {

@@ -961,9 +961,9 @@ public class MainLoop : MonoBehaviour {
 
 	public GameObject loadPrefab(string url){
 		// The path is resolved under Resources/Prefab.
-		UnityEngine.Object aa = Resources.Load("Prefab/" + url);
-		GameObject binAss = Instantiate(aa) as GameObject;
-		return binAss;
+		UnityEngine.Object prefab = Resources.Load("Prefab/" + url);
+		GameObject obj = Instantiate(prefab) as GameObject;
+		return obj;
 	}
 
 }

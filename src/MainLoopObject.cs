@@ -37,8 +37,8 @@ public class MainLoopObject : MonoBehaviour {
             if (mPlayerStatus == PlayerStatus.Idle)
             {
                 mPlayer.SetAnim(CharacterControl.Status.Special);
-                GameObject mObj = Resources.Load("Prefab/Special") as GameObject;
-                Instantiate(mObj, mPlayer.transform.position, Quaternion.identity);
+                GameObject special = Resources.Load("Prefab/Special") as GameObject;
+                Instantiate(special, mPlayer.transform.position, Quaternion.identity);
             }
         }
         if (Input.GetKeyUp(KeyCode.X))

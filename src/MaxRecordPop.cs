@@ -43,9 +43,9 @@ public class MaxRecordPop : MonoBehaviour
     }
     private void visibleControl(GameObject obj, bool type)
     {
-        int mCount = obj.transform.childCount;
+        int childCount = obj.transform.childCount;
         obj.SetActive(type);
-        for (int i = 0; i < mCount; i++)
+        for (int i = 0; i < childCount; i++)
         {
             obj.transform.GetChild(i).gameObject.SetActive(type);
         }

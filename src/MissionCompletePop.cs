@@ -22,8 +22,8 @@ public class MissionCompletePop : MonoBehaviour
             return false;
         }
         id = GlobalManager.instance.mGameDB.mMissionCompleting[missionCompletingLength - 1];
-        JSONObject mJson = GlobalManager.instance.mMissionData.GetJSONObject(id);
-        SetMissionPop(mJson.GetString("title"), mJson.GetString("disc"), mJson.GetString("type"), mJson.GetInt("count"));
+        JSONObject mission = GlobalManager.instance.mMissionData.GetJSONObject(id);
+        SetMissionPop(mission.GetString("title"), mission.GetString("disc"), mission.GetString("type"), mission.GetInt("count"));
 
         return true; 
 	}
@@ -92,9 +92,9 @@ public class MissionCompletePop : MonoBehaviour
     }
     private void visibleControl(GameObject obj, bool type)
     {
-        int mCount = obj.transform.childCount;
+        int childCount = obj.transform.childCount;
 
-        for (int i = 0; i < mCount; i++)
+        for (int i = 0; i < childCount; i++)
         {
             obj.transform.GetChild(i).gameObject.SetActive(type);
         }

@@ -48,8 +48,8 @@ public class MyGage : MonoBehaviour {
     }
     public void SetWave(int wave)
     {
-        string mytxt = wave < 10 ? "0" + wave : wave.ToString();
-        mWaveLabel.text = mytxt;
+        string text = wave < 10 ? "0" + wave : wave.ToString();
+        mWaveLabel.text = text;
     }
     public void SetGold(int gold)
     {
@@ -57,8 +57,8 @@ public class MyGage : MonoBehaviour {
     }
     public void SetScore()
     {
-        GameDB mDb = GlobalManager.instance.mGameDB;
-        mDb.mGameScore = (mDb.mDestroyFloor * 5) + (mDb.mDestroyRobot * 3) + (mDb.mCritical * 5) + (mDb.mMaxCombo * 10) + (mDb.mMaxMegaSlash * 15);
+        GameDB db = GlobalManager.instance.mGameDB;
+        db.mGameScore = (db.mDestroyFloor * 5) + (db.mDestroyRobot * 3) + (db.mCritical * 5) + (db.mMaxCombo * 10) + (db.mMaxMegaSlash * 15);
         mScoreLabel.text = GlobalManager.instance.mGameDB.mGameScore.ToString();
     }
 
@@ -100,15 +100,15 @@ public class MyGage : MonoBehaviour {
         int m = 0;
         foreach (string s in mItem)
         {
-            GameObject mObj = Slot_Prefab("UI/itemSlot", mSlotSpot);
-            mObj.transform.localPosition = new Vector3(m*66, 0, 0);
-            mObj.transform.localScale = new Vector3(0.751862f, 0.751862f, 1f);
-            ItemSlot mSlot = mObj.GetComponent<ItemSlot>();
-            mSlot.SetSlot(s);
+            GameObject slotObject = Slot_Prefab("UI/itemSlot", mSlotSpot);
+            slotObject.transform.localPosition = new Vector3(m*66, 0, 0);
+            slotObject.transform.localScale = new Vector3(0.751862f, 0.751862f, 1f);
+            ItemSlot slot = slotObject.GetComponent<ItemSlot>();
+            slot.SetSlot(s);
             if (s == "Shield" && !GameManager.IsShield)
             {
-                mShieldSlot = mSlot;
-                mSlot.SetCounter(this, 2);
+                mShieldSlot = slot;
+                slot.SetCounter(this, 2);
                 GameManager.IsShield = true;
                 mMain.mCharacterControl.mShield.SetActive(true);
             }
@@ -118,26 +118,26 @@ public class MyGage : MonoBehaviour {
 
     public ItemSlot PushItem(string id)
     {
-        GameObject mObj;
+        GameObject slotObject;
         if(!mItem.Contains(id))
         {
             mItem.Add(id);
-            mObj = Slot_Prefab("UI/itemSlot", mSlotSpot);
-            mObj.transform.localPosition = new Vector3((mSlotSpot.childCount - 1) * 66, 0, 0);
+            slotObject = Slot_Prefab("UI/itemSlot", mSlotSpot);
+            slotObject.transform.localPosition = new Vector3((mSlotSpot.childCount - 1) * 66, 0, 0);
         }
         else
         {
-            mObj = mSlotSpot.GetChild(mItem.IndexOf(id)).gameObject;
+            slotObject = mSlotSpot.GetChild(mItem.IndexOf(id)).gameObject;
         }
-        mObj.transform.localScale = new Vector3(0.751862f, 0.751862f, 1f);
+        slotObject.transform.localScale = new Vector3(0.751862f, 0.751862f, 1f);
         
-        ItemSlot mSlot = mObj.GetComponent<ItemSlot>();
-        mSlot.SetSlot(id);
+        ItemSlot slot = slotObject.GetComponent<ItemSlot>();
+        slot.SetSlot(id);
         if(id == "Shield")
         {
-            mShieldSlot = mSlot;
+            mShieldSlot = slot;
         }
-        return mSlot;
+        return slot;
     }
     public void RemoveItem(string id)
     {
@@ -151,14 +151,14 @@ public class MyGage : MonoBehaviour {
             {
                 mMain.mCharacterControl.mShield.SetActive(false);
             }
-            int mSCount = mSlotSpot.childCount;
+            int childCount = mSlotSpot.childCount;
             int m = 0;
-            for (int j = 0; j < mSCount; j++)
+            for (int j = 0; j < childCount; j++)
             {
-                Transform mTrans = mSlotSpot.GetChild(j);
-                if (mTrans.gameObject.activeSelf)
+                Transform child = mSlotSpot.GetChild(j);
+                if (child.gameObject.activeSelf)
                 {
-                    mTrans.localPosition = new Vector3(m * 66, 0, 0);
+                    child.localPosition = new Vector3(m * 66, 0, 0);
                     m++;
                 }
             }
@@ -166,29 +166,29 @@ public class MyGage : MonoBehaviour {
     }
     public GameObject Slot_Prefab(string name, Transform parent)
     {
-        GameObject mObj = null;
+        GameObject slotObject = null;
         foreach (GameObject obj in mSlotPrefab)
         {
             if (!obj.activeSelf)
             {
-                mObj = obj;
+                slotObject = obj;
                 break;
             }
         }
 
-        if (mObj == null)
+        if (slotObject == null)
         {
-            mObj = loadPrefab(name);
-            mSlotPrefab.Add(mObj);            
+            slotObject = loadPrefab(name);
+            mSlotPrefab.Add(slotObject);            
         }
-        mObj.transform.parent = parent;
-        mObj.SetActive(true);
-        return mObj;
+        slotObject.transform.parent = parent;
+        slotObject.SetActive(true);
+        return slotObject;
     }
     private GameObject loadPrefab(string url)
     {
-        GameObject mObj = Resources.Load("Prefab/" + url) as GameObject;
-        GameObject tempname = Instantiate(mObj) as GameObject;
-        return tempname;
+        GameObject prefab = Resources.Load("Prefab/" + url) as GameObject;
+        GameObject obj = Instantiate(prefab) as GameObject;
+        return obj;
     }
 }

@@ -89,8 +89,8 @@ public class TimeZone : MonoBehaviour {
 				}
 				
 				//	Tick 10's Time	//
-				int mOne = mMilliSec % 10;
-				int mTen = mMilliSec / 10;
+				int milliOne = mMilliSec % 10;
+				int milliTen = mMilliSec / 10;
 				
 				int one = mSecond % 10;
 				int ten = mSecond / 10;
@@ -98,8 +98,8 @@ public class TimeZone : MonoBehaviour {
 				mTenLabel.text = ten.ToString();
 				mOneLabel.text = one.ToString();
 				
-				mMilliTenLabel.text = mTen.ToString();
-				mMilliOneLabel.text = mOne.ToString();
+				mMilliTenLabel.text = milliTen.ToString();
+				mMilliOneLabel.text = milliOne.ToString();
 
 				// The status flag makes the colour and blood alert switch only when 20 seconds is
 				// crossed, not on every frame.
