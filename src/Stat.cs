@@ -36,9 +36,9 @@ public class Stat : MonoBehaviour {
 		Dictionary<int,GradeInfo> gradeDict = GlobalManager.instance.mGameDB.mGradeDict[info.Grade];
 		Debug.Log("Grade : "+ info.Grade +" : Lv " +info.Lv+" : Xp" + info.Xp+"/"+gradeDict[info.Lv].Xp);
 		mLvSp.fillAmount = 0;
-		// The float casts prevent integer division, which would give 0 below a full bar. Xp 30
+		// The float cast prevents integer division, which would give 0 below a full bar. Xp 30
 		// against 120 needed gives 0.25.
-		mLvSp.fillAmount = (float)(info.Xp)/(float)gradeDict[info.Lv].Xp;
+		mLvSp.fillAmount = (float)info.Xp/gradeDict[info.Lv].Xp;
 		
 		stat = GlobalManager.instance.mCharacterStatDB.GetCharacterStatDetail(info.ChId,info.Grade,info.Lv);
 		mDemage.text = stat.Damege.ToString();
