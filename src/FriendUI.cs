@@ -109,7 +109,7 @@ public class FriendUI : MonoBehaviour {
 		// gives 100/200, a half gauge.
 		int value = mHp - mPrevHp - (GlobalManager.instance.mGameDB.mGameScore - mPrevHp);
 		
-		float v = (float)value / (float)(mHp-mPrevHp);
+		float v = (float)value / (mHp-mPrevHp);
 		mGage.fillAmount = v;
 		
 		if(last <= 0){

@@ -29,7 +29,7 @@ public class GemControl : MonoBehaviour {
 		isClose = false;
 
 		int value = MTRandom.Range(1, 10);
-		float ratio = (float)value/10.0f;
+		float ratio = value/10.0f;
 		mGoldValue = value;
 		byte red = (byte)(255.0f*ratio);
 

@@ -167,7 +167,7 @@ public class Player
 	public int GetDamage()
 	{
 		// Rolls between half and full damage, e.g. mDamage 101 picks from Range(50, 101).
-		return MTRandom.Range((int)(mDamage/2),mDamage);
+		return MTRandom.Range(mDamage/2,mDamage);
 	}
 	
 	public float GetCriticalDistance()
@@ -417,7 +417,7 @@ public class Player
 		
 		mMain.mIngameManager.mTimeZone.SetAddTime(demage, 0,false);
 		
-		GlobalManager.instance.mGameDB.mDestroyBuilding = (int)(mMain.mBuildingManager.mWave-1);
+		GlobalManager.instance.mGameDB.mDestroyBuilding = mMain.mBuildingManager.mWave-1;
 		
 		
 		if(GameManager.IsGameOver)
@@ -474,7 +474,7 @@ public class Player
 		
 		mMain.mIngameManager.mTimeZone.SetAddTime(demage, 0,false);
 		
-		GlobalManager.instance.mGameDB.mDestroyBuilding = (int)(mMain.mBuildingManager.mWave-1);
+		GlobalManager.instance.mGameDB.mDestroyBuilding = mMain.mBuildingManager.mWave-1;
 		
 		if(GameManager.IsGameOver)
 		{			
